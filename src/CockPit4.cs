@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no gauges; only the base steering applies.
+/// </summary>
+public class CockPit4 : ICockPit
+{
+	public override void UpdateCock(float RPM, float speed, int gear)
+	{
+	}
+}

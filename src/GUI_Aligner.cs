@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class GUI_Aligner : MonoBehaviour
+{
+    public bool isRelativeAlign = true;
+    public bool isSideAlign_left = false;
+    public bool isSideAlign_right = false;
+
+    Vector3 startPosition;
+    
+    void Awake ()
+    {
+        // The scene position is captured once, so repeated layout calls don't compound the offset.
+        startPosition = transform.localPosition;
+        OnGUILayoutChanged();
+	}
+
+    void OnEnable ()
+    {
+        OnGUILayoutChanged();
+	}
+
+    public void OnGUILayoutChanged()
+    {
+        // Relative align wins over both side flags. The left flag wins over the right.
+        if (isRelativeAlign)
+        {
+            var pos2 = startPosition;
+            float ratio = Game.GetScreenAspectScale();
+            // Scaling is capped at 2x on wide screens.
+            ratio = Mathf.Min(ratio, 2.0f);
+            pos2.x *= ratio;
+            transform.localPosition = pos2;
+        }
+        else if (isSideAlign_left)
+        {
+            var pos2 = startPosition;
+            float half = Game.GetScreenWidth() / 2.0f;
+            // Example: start x -600 and half width 800 give -800 + 67 = -733.
+            pos2.x = -half + (pos2.x + 667.0f);
+            transform.localPosition = pos2;
+        }
+        else if (isSideAlign_right)
+        {
+            var pos2 = startPosition;
+            float half = Game.GetScreenWidth() / 2.0f;
+            pos2.x = half - (667.0f - pos2.x);
+            transform.localPosition = pos2;
+        }
+    }
+}

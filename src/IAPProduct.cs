@@ -1,0 +1,18 @@
+/// <summary>
+/// currency and price are not set by the constructor and stay null until assigned.
+/// </summary>
+public class IAPProduct
+{
+  public IAPProduct(string n, string d, string fp)
+  {
+    name = n;
+    desc = d;
+    formattedPrice = fp;
+  }
+
+  public string name { get; set; }
+  public string desc { get; set; }
+  public string formattedPrice { get; set; }
+  public string currency { get; set; }
+  public string price { get; set; }
+}
