@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Game;
 
 /// <summary>
 /// Credits screen whose only control is the back button.
