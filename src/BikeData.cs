@@ -1,5 +1,28 @@
 using UnityEngine;
 
+public enum eBike
+{
+    Scooter = 0,
+    Speedster,
+    Crusier,
+    Indian,
+    Fighter,
+    Adventurer,
+    KiwiNinja,
+    SizukuX1000,
+    MondaTH11,
+    CB600,
+    MondaCBR,
+    DemonK1
+}
+
+public enum eBikeCategory
+{
+    scooter = 0,
+    harley,
+    superbike
+}
+
 /*
  * * BikeData class holds data for each bike in the game such as speed and
  * * the name of the prefab used when driving

@@ -1,5 +1,19 @@
 using System.Collections.Generic;
 
+public enum eEvent
+{
+	userProperty = 0,
+	Play,
+	Die,
+	DiePoliceChase,
+	MultiplayerFinished,
+	Levelup,
+	UnlockPoliceChase,
+	SkipMission,
+	Opened_PremiumMembership,
+	ControlModeChanged
+}
+
 /// <summary>
 /// All events are no-ops here; Init runs from the constructor, before any subclass constructor
 /// body.

@@ -1,5 +1,13 @@
 using UnityEngine;
 
+public enum eLevel
+{
+    Day = 0,
+    Sunset,
+    Night,
+    TropicalStorm
+}
+
 /// <summary>
 /// Level data
 /// </summary>

@@ -53,6 +53,7 @@ public class SocialAdapterFacebook : ISocialAdapter {
 	}
 
 	public override void Share(Dictionary<string,string> pars){
+		FB.ShareLink(new System.Uri(pars["contentUrl"]), pars["contentTitle"], pars["contentDescription"], new System.Uri(pars["photoUrl"]), OnFacebookShare);
 	}
 
 
@@ -67,6 +68,8 @@ public class SocialAdapterFacebook : ISocialAdapter {
 
 	void OnFacebookShare (IShareResult shareResult)
 	{
+		if (string.IsNullOrEmpty(shareResult.Error) && !shareResult.Cancelled && Game.LastShareAction != null)
+			Game.LastShareAction(eSocialAdapter.Facebook);
 	}
 
 	private bool isFriendsArrived = false;

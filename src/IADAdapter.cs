@@ -1,0 +1,141 @@
+using UnityEngine;
+
+public enum eAdNetwork
+{
+	None = 0,
+	UnityAds,
+	Chartboost,
+	Applovin
+}
+
+/// <summary>
+/// Base of the ad networks' adapters. Every query and show call defaults to false, so a network
+/// overrides only what it supports. Init runs from the constructor, before any subclass
+/// constructor body.
+/// </summary>
+public abstract class IADAdapter
+{
+	protected eAdNetwork adNetwork = eAdNetwork.None;
+
+	private float volumeBeforeAd = 1f;
+
+	public IADAdapter()
+	{
+		this.Init();
+	}
+
+	public virtual void Init()
+	{
+	}
+
+	#region Video Ads
+
+	public virtual bool IsVideoAdAvailable()
+	{
+		return false;
+	}
+
+	public virtual bool IsImpressionVisible()
+	{
+		return false;
+	}
+
+	public virtual bool ShowVideoAd()
+	{
+		return false;
+	}
+
+	public virtual bool CacheVideoAd()
+	{
+		return false;
+	}
+
+	#endregion Video Ads
+
+	#region Offerwall
+
+	public virtual bool IsOfferwallAvailable()
+	{
+		return false;
+	}
+
+	public virtual bool ShowOfferwall()
+	{
+		return false;
+	}
+
+	#endregion Offerwall
+
+	public virtual bool CacheFullscreenAd()
+	{
+		return false;
+	}
+
+	public virtual bool CacheFullscreenAd(string placement)
+	{
+		return false;
+	}
+
+	public virtual bool HasCachedInterstitial()
+	{
+		return false;
+	}
+
+	public virtual bool HasCachedInterstitial(string placement)
+	{
+		return false;
+	}
+
+	public virtual bool CacheMoregames()
+	{
+		return false;
+	}
+
+	public virtual bool ShowFullscreenAd()
+	{
+		return false;
+	}
+
+	public virtual bool ShowFullscreenAd(string placement)
+	{
+		return false;
+	}
+
+	public virtual bool ShowMoregames()
+	{
+		return false;
+	}
+
+	#region Video ad hooks
+
+	/// <summary>
+	/// Mutes the game for the video, remembering the volume to restore.
+	/// </summary>
+	protected void OnVideoAdStart()
+	{
+		volumeBeforeAd = AudioListener.volume;
+		AudioListener.volume = 0f;
+	}
+
+	protected void OnVideoAdFinished()
+	{
+		AudioListener.volume = volumeBeforeAd;
+		if (PluginManager.ads != null && PluginManager.ads.OnVideoFinished != null)
+			PluginManager.ads.OnVideoFinished();
+	}
+
+	protected void OnVideoAdCancelled()
+	{
+		AudioListener.volume = volumeBeforeAd;
+		if (PluginManager.ads != null && PluginManager.ads.OnVideoCancelled != null)
+			PluginManager.ads.OnVideoCancelled();
+	}
+
+	protected void OnVirtualCurrencyEarned(int amount)
+	{
+		if (PluginManager.ads != null && PluginManager.ads.OnVirtualCurrencyEarned != null)
+			PluginManager.ads.OnVirtualCurrencyEarned(amount);
+	}
+
+	#endregion Video ad hooks
+}
