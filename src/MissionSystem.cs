@@ -583,7 +583,7 @@ public class MissionSystem : MonoBehaviour
 	/// param: The param that is added to the actual mission param.
 	/// isAddition: true: the param is added to the actual mission param, false: the mission param is set to param
 	/// </summary>
-	public static void OnEvent(Mission.eType type, float param, bool isAddition = true)
+	public static void OnEvent(Mission.eType type, float param = 1f, bool isAddition = true)
 	{
 		if(User.GameMode == eGameMode.Multiplayer)
 			return;

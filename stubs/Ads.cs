@@ -1,7 +1,7 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): headless and offline, for running the game's scripts
 // under .NET. Placements are ready once initialized while the device is online; Show "plays" an ad for one
-// second of unscaled time, then answers through the callback with Advertisement.NextResult. Like every payment
-// stand-in here it answers "not earned" (Skipped) unless a test sets NextResult to Finished.
+// second of unscaled time, then answers through the callback with Advertisement.NextResult: the viewer
+// watched it to the end (Finished) unless a test sets Skipped or Failed. Showing an ad is no payment.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -19,8 +19,8 @@ namespace UnityEngine.Advertisements
 
         static Advertisement() { EngineLoop.OnReset(ResetState); }
 
-        /// <summary>The answer the next ad views give; a test sets Finished for a watched ad.</summary>
-        public static ShowResult NextResult { get; set; } = ShowResult.Skipped;
+        /// <summary>The answer the next ad views give; a test sets Skipped or Failed for an ad not watched.</summary>
+        public static ShowResult NextResult { get; set; } = ShowResult.Finished;
 
         public static bool isSupported { get { return true; } }
         public static bool isInitialized { get; private set; }
@@ -58,7 +58,7 @@ namespace UnityEngine.Advertisements
 
         static void ResetState()
         {
-            NextResult = ShowResult.Skipped;
+            NextResult = ShowResult.Finished;
             isInitialized = isShowing = false;
         }
     }
