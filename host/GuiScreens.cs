@@ -199,7 +199,7 @@ static class GuiScreens
 		row.txt_progress_max = Build.Text("txt_progress_max", row.goInProgress.transform, 20, -40, "", 160, 40);
 		row.pb_progress = Build.Bar("pb_progress", row.goInProgress.transform, -150, -40, 560, 16);
 		row.pb_progress_lens = Build.Quad("pb_progress_lens", row.transform, 0, -40, 20, 20, -1).transform;
-		row.btn_skip = Build.Button("btn_skip", row.transform, 380, 0, "BUTTON_skip", 160, 70);
+		row.btn_skip = Build.Button("btn_skip", row.goInProgress.transform, 380, 0, "BUTTON_skip", 160, 70);
 		row.txt_skip_price = Build.Text("txt_skip_price", row.btn_skip, 0, -50, "", 150, 36);
 		Animation anim = row.gameObject.AddComponent<Animation>();
 		anim.AddClip(new AnimationClip("Mission_Complete", 0.5f), "Mission_Complete");

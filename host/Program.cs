@@ -16,6 +16,12 @@ public static class Program
 		"commands: wait SECONDS | frames N | tap NAME (or PATH/TO/NAME) | key KEY | hold KEY[+KEY...] SECONDS |\n" +
 		"          drag DX DY | screen | offline | online | pause | resume | help | quit";
 
+	/// <summary>
+	/// A player's hand leaves the screen or the key a moment before the next touch: the game runs
+	/// that long after each tap and key press, so screens finish coming and going.
+	/// </summary>
+	const float Settle = 0.5f;
+
 	public static int Main(string[] args)
 	{
 		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
@@ -116,7 +122,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Holds the keys down for that long (at least one frame), then lets them go.
+	/// Holds the keys down for that long (at least one frame), then lets them go; a plain key press
+	/// settles like a tap.
 	/// </summary>
 	static void Press(KeyCode[] keys, float seconds)
 	{
@@ -127,7 +134,10 @@ public static class Program
 			EngineLoop.RunSeconds(seconds);
 		foreach (KeyCode key in keys)
 			EngineLoop.SetKey(key, false);
-		EngineLoop.Frame();
+		if (seconds > 0)
+			EngineLoop.Frame();
+		else
+			EngineLoop.RunSeconds(Settle);
 	}
 
 	/// <summary>
@@ -136,26 +146,29 @@ public static class Program
 	/// </summary>
 	public static string Tap(string name)
 	{
+		// Of several buttons of that name, the one a tap at its centre really reaches.
 		BoxCollider2D target = null;
+		Vector3 screen = Vector3.zero;
 		foreach (BoxCollider2D box in UnityEngine.Object.FindObjectsOfType<BoxCollider2D>())
 		{
-			if (box.enabled && (box.name == name || PathOf(box.transform).EndsWith("/" + name)))
+			if (!box.enabled || !Matches(box.transform, name))
+				continue;
+			Camera cam = CameraFor(box.gameObject);
+			Vector3 center = box.transform.TransformPoint(new Vector3(box.offset.x, box.offset.y, 0));
+			if (target == null || Physics2D.OverlapPoint(center) == box)
 			{
 				target = box;
-				break;
+				screen = cam.WorldToScreenPoint(center);
 			}
 		}
 		if (target == null)
 			return "no button named " + name + " on screen";
 
-		Camera cam = CameraFor(target.gameObject);
-		Vector3 center = target.transform.TransformPoint(new Vector3(target.offset.x, target.offset.y, 0));
-		Vector3 screen = cam.WorldToScreenPoint(center);
 		EngineLoop.SetMousePosition(screen);
 		EngineLoop.SetMouseButton(0, true);
 		EngineLoop.Frame();
 		EngineLoop.SetMouseButton(0, false);
-		EngineLoop.Frame();
+		EngineLoop.RunSeconds(Settle);
 		return "tapped " + PathOf(target.transform);
 	}
 
@@ -189,6 +202,23 @@ public static class Program
 		return best ?? Camera.main;
 	}
 
+	/// <summary>
+	/// "a/b/btn" names the button btn with an a and, below it, a b among its parents.
+	/// </summary>
+	static bool Matches(Transform tr, string name)
+	{
+		string[] parts = name.Split('/');
+		if (tr.name != parts[parts.Length - 1])
+			return false;
+		int i = parts.Length - 2;
+		for (Transform p = tr.parent; p != null && i >= 0; p = p.parent)
+		{
+			if (p.name == parts[i])
+				i--;
+		}
+		return i < 0;
+	}
+
 	static string PathOf(Transform tr)
 	{
 		return tr.parent == null ? tr.name : PathOf(tr.parent) + "/" + tr.name;
@@ -196,7 +226,8 @@ public static class Program
 
 	/// <summary>
 	/// The texts of the active labels that are drawn, grouped by the screen (the child of the scene
-	/// root) they sit on, top to bottom, then the GUI labels of the last frame.
+	/// root) they sit on, top to bottom; a label on a button is followed by the button's name in
+	/// brackets, and a button without a label shows its name. Then the GUI labels of the last frame.
 	/// </summary>
 	public static string ScreenText()
 	{
@@ -206,12 +237,14 @@ public static class Program
 			MeshRenderer renderer = label.GetComponent<MeshRenderer>();
 			if (string.IsNullOrEmpty(label.text) || (renderer != null && !renderer.enabled) || label.name == "TextShadow")
 				continue;
-			Transform screen = label.transform;
-			while (screen.parent != null && screen.parent.parent != null)
-				screen = screen.parent;
-			if (!groups.ContainsKey(screen.name))
-				groups[screen.name] = new List<KeyValuePair<Vector3, string>>();
-			groups[screen.name].Add(new KeyValuePair<Vector3, string>(label.transform.position, label.text.Replace("\n", " ")));
+			BoxCollider2D button = label.GetComponentInParent<BoxCollider2D>();
+			string text = label.text.Replace("\n", " ");
+			AddTo(groups, label.transform, button != null && button.enabled ? text + " (" + button.name + ")" : text);
+		}
+		foreach (BoxCollider2D button in UnityEngine.Object.FindObjectsOfType<BoxCollider2D>())
+		{
+			if (button.enabled && button.name != "input_eater" && button.GetComponentInChildren<TextMesh>() == null)
+				AddTo(groups, button.transform, "(" + button.name + ")");
 		}
 		var lines = new List<string>();
 		lines.Add("scene " + Application.loadedLevel + " (" + Application.loadedLevelName + ")");
@@ -223,5 +256,20 @@ public static class Program
 		foreach (string label in EngineLoop.GuiLabels)
 			lines.Add("[GUI] " + label);
 		return string.Join("\n", lines);
+	}
+
+	static void AddTo(SortedDictionary<string, List<KeyValuePair<Vector3, string>>> groups, Transform tr, string text)
+	{
+		// Parked off the screen counts as hidden.
+		Camera cam = CameraFor(tr.gameObject);
+		Vector3 view = cam != null ? cam.WorldToViewportPoint(tr.position) : new Vector3(0.5f, 0.5f, 1);
+		if (view.x < -0.01f || view.x > 1.01f || view.y < -0.01f || view.y > 1.01f || view.z < 0)
+			return;
+		Transform screen = tr;
+		while (screen.parent != null && screen.parent.parent != null)
+			screen = screen.parent;
+		if (!groups.ContainsKey(screen.name))
+			groups[screen.name] = new List<KeyValuePair<Vector3, string>>();
+		groups[screen.name].Add(new KeyValuePair<Vector3, string>(tr.position, text));
 	}
 }

@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +16,42 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	protected readonly string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	static readonly List<KeyValuePair<FieldInfo, object>> statics = new List<KeyValuePair<FieldInfo, object>>();
+
+	/// <summary>
+	/// Every test is a new process to the game: its static fields are put back as they were when
+	/// the game's classes were first loaded.
+	/// </summary>
+	static GameTest()
+	{
+		foreach (Type type in typeof(GUI2D).Assembly.GetTypes())
+		{
+			if (type.ContainsGenericParameters)
+				continue;
+			RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!field.IsLiteral && !field.IsInitOnly)
+					statics.Add(new KeyValuePair<FieldInfo, object>(field, Copy(field.GetValue(null))));
+			}
+		}
+	}
+
+	protected GameTest()
+	{
+		foreach (var pair in statics)
+			pair.Key.SetValue(null, Copy(pair.Value));
+	}
+
+	static object Copy(object value)
+	{
+		if (value is Array array)
+			return array.Clone();
+		if (value is IList list && value.GetType().IsGenericType)
+			return Activator.CreateInstance(value.GetType(), list);
+		return value;
+	}
 
 	protected void Launch()
 	{
