@@ -32,7 +32,7 @@ public static class Program
 				data = args[i + 1];
 		}
 
-		Start(data);
+		Start(data, !args.Contains("--offline"));
 		Console.WriteLine(Help);
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -60,10 +60,12 @@ public static class Program
 	/// <summary>
 	/// Resets the engine stand-in onto that save folder, registers the game and loads scene 0.
 	/// </summary>
-	public static void Start(string dataPath)
+	public static void Start(string dataPath, bool online = true)
 	{
 		EngineLoop.Reset();
 		EngineLoop.PersistentDataPath = dataPath;
+		if (!online)
+			Application.internetReachability = NetworkReachability.NotReachable;
 		Scenes.Register();
 		EngineLoop.LoadLevelNow(0);
 		EngineLoop.Frame();
