@@ -20,8 +20,9 @@ static class Scenes
 	/// </summary>
 	public static void Common()
 	{
+		// The ad SDK sends its events to the plugin object, where AppLovinEventListener relays them.
 		if (PluginManager.Instance == null)
-			Build.Add<PluginManager>("PluginManager");
+			Build.Add<PluginManager>("PluginManager").gameObject.AddComponent<AppLovinEventListener>();
 		Build.Add<SoundManager>("SoundManager");
 		GuiScreens.Localization();
 	}

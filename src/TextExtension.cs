@@ -35,11 +35,12 @@ public class TextExtension : MonoBehaviour
                 shadowText.transform.parent = bg.transform;
 
                 //パラメータ複製
+                shadowText.text = originalText.text;
                 shadowText.alignment = originalText.alignment;
                 shadowText.rectTransform.anchoredPosition = originalText.rectTransform.anchoredPosition;
                 shadowText.rectTransform.anchorMin = originalText.rectTransform.anchorMin;
                 shadowText.rectTransform.anchorMax = originalText.rectTransform.anchorMax;
-                shadowText.color = originalText.color;
+                shadowText.color = borderColor;
 
                 shadowText.font = originalText.font;
                 shadowText.fontSize = originalText.fontSize;
