@@ -42,6 +42,8 @@ public abstract class GameTest : IDisposable
 	{
 		foreach (var pair in statics)
 			pair.Key.SetValue(null, Copy(pair.Value));
+		// GhostData takes its folder once, when first used: this launch's save folder.
+		typeof(GhostData).GetField("file", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, dir + "/GhostDatas_");
 	}
 
 	static object Copy(object value)

@@ -253,6 +253,24 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void VersusScreenPicksAGhostAndStartsTheRace()
+	{
+		LaunchToGarage();
+		Run("tap btn_multiplayer");
+		Run("wait 1");
+		GhostData ghost = MultiplayerVersusGUI.selectedGhostData;
+		Assert.Contains(ghost.randomSeed, GameLogic.MULTIPLAYER_RANDOM_SEEDS);
+		string screen = Screen();
+		Assert.Contains("YOU | RIVAL | Mahaya Scooter | " + BikeDatas.GetBikeDataByID(ghost.bike).Name + " | " + Util.GetFormattedTime(ghost.finishTime), screen);
+
+		Run("tap btn_race");
+		Run("wait 1");
+		Assert.Equal(eGameMode.Multiplayer, User.GameMode);
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(5, User.Lives);
+	}
+
+	[Fact]
 	public void NewVersionNoticeShowsOncePerVersion()
 	{
 		Launch();
