@@ -12,6 +12,7 @@ static class RacePrefabs
 
 	public static void Register()
 	{
+		Cars.Clear();
 		Car("policecar", eCarType.policecar, eCarColor.white, 2.0f, 4.6f, 18, 30);
 		Car("taxi", eCarType.taxi, eCarColor.white, 2.0f, 4.4f, 16, 26);
 		Car("bus", eCarType.bus, eCarColor.red, 2.6f, 11.0f, 15, 20);

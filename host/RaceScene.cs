@@ -76,6 +76,7 @@ static class RaceScene
 		refl.norealTime = Build.Go("static", reflection.transform);
 
 		Build.Go("FPSDisplay").AddComponent<FPSDisplay>();
+		Build.Add<RoadView>("RoadView");
 
 		GUI2D gui = GuiScreens.Root();
 		Transform root = gui.transform;
@@ -138,5 +139,46 @@ static class RaceScene
 		rotor.speedY = 900;
 		rotor.speedZ = 0;
 		return heli.transform;
+	}
+}
+
+/// <summary>
+/// What the race camera shows, as a GUI label for `screen`: the bike's speed and place across the
+/// road, the cars and the roadblock ahead, the police car behind, the helicopter, the ghost and the
+/// finish line.
+/// </summary>
+class RoadView : MonoBehaviour
+{
+	void OnGUI()
+	{
+		BikeController bike = BikeController.Instance;
+		// Shown while the ride is on screen; the pause, the revive offer and the results cover it.
+		if (bike == null || bike.IsFinished() || GUI2D.Instance.GetHUD() == null)
+			return;
+		Vector3 me = bike.transform.position;
+		System.Globalization.CultureInfo c = System.Globalization.CultureInfo.InvariantCulture;
+		List<string> seen = new List<string>();
+		seen.Add(Util.GetConvertedSpeed(bike.currentSpeed) + " km/h at x " + me.x.ToString("0.0", c));
+		List<Car> cars = new List<Car>(bike.GetCarPool().GetActiveCars());
+		cars.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
+		foreach (Car car in cars)
+		{
+			float dz = car.transform.position.z - me.z;
+			if (dz > -3 && dz < 150)
+				seen.Add(car.carType + (car.isBackward ? " oncoming" : "") + " x " + car.transform.position.x.ToString("0", c) + " " + dz.ToString("0", c) + " m");
+		}
+		GameObject block = BarrierGenerator.Instance.lastBarrier;
+		if (block != null && block.activeInHierarchy && block.transform.position.z - me.z > -5)
+			seen.Add("roadblock " + (block.transform.position.z - me.z).ToString("0", c) + " m, gap x -1..3");
+		if (bike.BikeFollow.gameObject.activeSelf)
+			seen.Add("police car behind");
+		if (bike.Helicopter.gameObject.activeSelf)
+			seen.Add("helicopter");
+		GhostBike ghost = FindObjectOfType<GhostBike>();
+		if (ghost != null)
+			seen.Add("ghost " + (ghost.transform.position.z - me.z).ToString("+0;-0", c) + " m");
+		if (User.GameMode == eGameMode.Multiplayer)
+			seen.Add("finish " + (GameLogic.MULTIPLAYER_FINNISH_LINE - me.z).ToString("0", c) + " m");
+		GUI.Label(new Rect(0, 0, Screen.width, Screen.height), "road: " + string.Join(" | ", seen.ToArray()));
 	}
 }

@@ -89,6 +89,8 @@ public class HUD_MultiplayerPlayerInfo : MonoBehaviour
         // Exactly one of the two containers is active, so the in-race and finished views never
         // overlap.
         goFinished.SetActive(isFinished);
+        goFirst.SetActive(isFirst);
+        goSecond.SetActive(!isFirst);
 
         // Save first face
         isFirstLast = isFirst;
