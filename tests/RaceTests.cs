@@ -226,16 +226,6 @@ public class RaceTests : GameTest
 	}
 
 	/// <summary>
-	/// GhostData takes persistentDataPath once, as Unity's never changes in a run; each test has its
-	/// own save folder, so the store is pointed at this test's. Gives the seed's ghost file.
-	/// </summary>
-	string GhostFile(int seed)
-	{
-		typeof(GhostData).GetField("file", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, dir + "/GhostDatas_");
-		return Path.Combine(dir, "GhostDatas_" + seed + ".txt");
-	}
-
-	/// <summary>
 	/// The versus screen from the garage, on the seed at that place in MULTIPLAYER_RANDOM_SEEDS.
 	/// </summary>
 	void MultiplayerRace(int seedPlace, eBike bike, int level)
@@ -257,7 +247,7 @@ public class RaceTests : GameTest
 	[Fact]
 	public void MultiplayerRaceToTheFinishWinsAndSavesTheGhost()
 	{
-		string file = GhostFile(5);
+		string file = Path.Combine(dir, "GhostDatas_5.txt");
 		MultiplayerRace(4, eBike.MondaCBR, 4);
 		// Seed 5's bundled ghosts take 59.6 to 81 s.
 		Assert.Equal(5, MultiplayerVersusGUI.selectedGhostData.randomSeed);
@@ -284,7 +274,6 @@ public class RaceTests : GameTest
 	[Fact]
 	public void MultiplayerRaceBehindTheGhostIsLostAndPaysNothing()
 	{
-		GhostFile(4);
 		MultiplayerRace(3, eBike.Scooter, 0);
 		// Seed 4's bundled ghosts take 56.7 to 77 s; the scooter needs about 80.
 		string seen = RideAt(4, 85);
