@@ -102,8 +102,6 @@ static class GuiScreens
 		SideAlign(top.txt_level.transform, true);
 		top.txt_cash = Build.Text("txt_cash", middle, 430, 330, "", 260, 50);
 		SideAlign(top.txt_cash.transform, false);
-		top.btn_shop = Build.Button("btn_shop", middle, 610, 330, "BUTTON_shop_plus", 90, 60);
-		SideAlign(top.btn_shop, false);
 		return top;
 	}
 
