@@ -60,7 +60,6 @@ public class GarageGUI : GUI_Base
 	public IEnumerator Show()
 	{
 		gameObject.SetActive(false);
-		OnEscapePressed = null;
 		yield return GUI2D.Instance.StartCoroutine(base.Show());
 	}
 

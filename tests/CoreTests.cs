@@ -62,12 +62,7 @@ public class CoreTests : GameTest
 		LaunchToGarage();
 		User.EarnCash(1000);
 		Run("tap btn_missions");
-		for (int i = 0; i < 2; i++)
-		{
-			Run("tap mission" + i + "/btn_skip");
-			Run("tap YesNoGUI/btn_ok");
-			Run("wait 2");
-		}
+		SkipMissions(2);
 		Run("wait 3");
 		Assert.Contains("LEVEL UP!", Screen());
 		Assert.Equal(100, User.Cash);

@@ -73,6 +73,19 @@ public abstract class GameTest : IDisposable
 		Run("wait 1");
 	}
 
+	/// <summary>
+	/// Skips the first missions of the open mission screen, each paid for and confirmed.
+	/// </summary>
+	protected void SkipMissions(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			Run("tap mission" + i + "/btn_skip");
+			Run("tap YesNoGUI/btn_ok");
+			Run("wait 2");
+		}
+	}
+
 	protected string Run(string command)
 	{
 		return Program.Run(command);

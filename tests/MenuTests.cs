@@ -166,12 +166,7 @@ public class MenuTests : GameTest
 		Assert.True(User.ConsumeLives(2));
 		Run("tap btn_missions");
 		Run("wait 1");
-		for (int i = 0; i < 3; i++)
-		{
-			Run("tap mission" + i + "/btn_skip");
-			Run("tap YesNoGUI/btn_ok");
-			Run("wait 2");
-		}
+		SkipMissions(3);
 		Run("wait 3");
 		Assert.Equal(2, User.MissionLevel);
 		Assert.Contains("LEVEL UP!", Screen());
