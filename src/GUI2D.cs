@@ -330,10 +330,14 @@ public class GUI2D : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Closes the popup and opens the screen it leads back to, if it has one.
+	/// Closes the popup and opens the screen it leads back to, if it has one. The game-mode
+	/// suggestion closes through here too: while it is still on screen, its answer has already
+	/// closed it, and a popup that the answer opened stays.
 	/// </summary>
 	public IEnumerator ClosePopupGUI()
 	{
+		if (gameModeGUI != null && gameModeGUI.isShown)
+			yield break;
 		guis.Remove(popupGUI);
 		yield return StartCoroutine(popupGUI.Hide());
 		if (popupGUI.backToMenu != eID.none && popupGUI.backToMenu != eID.Blank)

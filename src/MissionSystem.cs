@@ -661,6 +661,7 @@ public class MissionSystem : MonoBehaviour
 				PluginManager.analytics.TrackEvent(eEvent.UnlockPoliceChase, eventParams);
 			}
 		}
+		User.MissionParams = missionParams;
 	}
 	
 	public static void OnMatchCanceled()
@@ -670,6 +671,7 @@ public class MissionSystem : MonoBehaviour
 		{
 			missionParams[i] = missionParamsBeforeMatch[i];
 		}
+		User.MissionParams = missionParams;
 	}
 
 	public static bool SkipMission(int idx)
@@ -677,6 +679,7 @@ public class MissionSystem : MonoBehaviour
 		if(User.SkipMission(GetSkipPrice(User.MissionLevel)))
 		{
 			missionParams[idx] = GetActualLevel().missions[idx].paramReach;
+			User.MissionParams = missionParams;
 			return true;
 		}
 		return false;

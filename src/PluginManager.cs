@@ -30,6 +30,7 @@ public class PluginManager : MonoBehaviour
 		}
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
+		MissionSystem.missionParams = User.MissionParams;
 		lastReachability = Application.internetReachability;
 
 		if (Application.platform == RuntimePlatform.Android)

@@ -51,6 +51,19 @@ public static class User
 		set { PlayerPrefs.SetInt("MissionLevel", value); }
 	}
 
+	/// <summary>
+	/// The progress of the mission level's three missions, kept between launches.
+	/// </summary>
+	public static float[] MissionParams
+	{
+		get { return new float[] { PlayerPrefs.GetFloat("MissionParam_0", 0f), PlayerPrefs.GetFloat("MissionParam_1", 0f), PlayerPrefs.GetFloat("MissionParam_2", 0f) }; }
+		set
+		{
+			for (int i = 0; i < value.Length; i++)
+				PlayerPrefs.SetFloat("MissionParam_" + i, value[i]);
+		}
+	}
+
 	#region Cash
 
 	public static int Cash

@@ -40,6 +40,11 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		ResetStatics();
+	}
+
+	void ResetStatics()
+	{
 		foreach (var pair in statics)
 			pair.Key.SetValue(null, Copy(pair.Value));
 		// GhostData takes its folder once, when first used: this launch's save folder.
@@ -58,6 +63,15 @@ public abstract class GameTest : IDisposable
 	protected void Launch()
 	{
 		Program.Start(dir);
+	}
+
+	/// <summary>
+	/// A new process on the same save folder.
+	/// </summary>
+	protected void Relaunch()
+	{
+		ResetStatics();
+		Launch();
 	}
 
 	/// <summary>

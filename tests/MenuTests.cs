@@ -122,6 +122,7 @@ public class MenuTests : GameTest
 	{
 		LaunchToGarage();
 		User.MissionLevel = 5;
+		Assert.True(User.ConsumeLives(6));
 		Run("tap btn_play");
 		Run("wait 1");
 		Run("tap btn_oneWay");
@@ -129,6 +130,25 @@ public class MenuTests : GameTest
 		Run("wait 1");
 		Assert.Contains("Play two-way traffic?", Screen());
 
+		// With no life left, the answer opens the out-of-lives popup, and OK goes back to the modes.
+		Run("tap GameModeGUI/btn_no");
+		Run("wait 1");
+		Assert.Contains("You are out of lives", Screen());
+		Run("tap PopupGUI/btn_ok");
+		Run("wait 1");
+		Assert.Contains("PLAY (btn_play)", Screen());
+
+		// The suggestion comes back on every third play.
+		for (int i = 0; i < 2; i++)
+		{
+			Run("tap GameModeSelectorGUI/btn_play");
+			Run("wait 1");
+			Run("tap PopupGUI/btn_ok");
+			Run("wait 1");
+		}
+		User.FullRechargeLives();
+		Run("tap GameModeSelectorGUI/btn_play");
+		Run("wait 1");
 		Run("tap GameModeGUI/btn_yes");
 		Run("wait 1");
 		Assert.Equal(eGameMode.Reverse, User.GameMode);
@@ -182,6 +202,24 @@ public class MenuTests : GameTest
 		Run("wait 1");
 		Assert.Contains("Crusier WL", Screen());
 		Assert.False(User.IsBikeOwned(eBike.Crusier));
+	}
+
+	[Fact]
+	public void PaidSkipSurvivesARelaunch()
+	{
+		LaunchToGarage();
+		User.EarnCash(600);
+		Run("tap btn_missions");
+		Run("wait 1");
+		SkipMissions(1);
+		Assert.Equal(100, User.Cash);
+
+		Relaunch();
+		Run("wait 2");
+		Assert.Equal(1500f, MissionSystem.missionParams[0]);
+		Run("tap btn_missions");
+		Run("wait 1");
+		Assert.Contains("COMPLETED", Screen());
 	}
 
 	[Fact]
