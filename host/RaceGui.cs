@@ -35,32 +35,15 @@ static class RaceGui
 		hud.goMissionCompleted = Build.Go("goMissionCompleted", middle, 0, 120);
 		hud.txt_missionCompleted = Build.Text("txt_missionCompleted", hud.goMissionCompleted.transform, 0, 0, "", 900, 80);
 
-		hud.fuel = Fuel(middle);
-
-		hud.goMultiplayer = Build.Go("goMultiplayer", middle, -450, 0);
+		// Outside the middle that slides in: the entries move to their places by world position.
+		hud.goMultiplayer = Build.Go("goMultiplayer", hud.transform, -450, 0);
 		hud.myInfo = PlayerInfo("myInfo", hud.goMultiplayer.transform, 120);
-		hud.enemyInfo = PlayerInfo("enemyInfo", hud.goMultiplayer.transform, 20);
+		hud.enemyInfo = PlayerInfo("enemyInfo", hud.goMultiplayer.transform, 120);
 		hud.pb_myProgress = Build.Bar("pb_myProgress", hud.goMultiplayer.transform, 0, -80, 300, 10);
 		hud.pb_enemyProgress = Build.Bar("pb_enemyProgress", hud.goMultiplayer.transform, 0, -100, 300, 10);
 		hud.goMultiplayerFinish = Build.Go("goMultiplayerFinish", middle, 0, 60);
 		hud.txt_multiplayerFinish = Build.Text("txt_multiplayerFinish", hud.goMultiplayerFinish.transform, 0, 0, "", 700, 100);
 		return hud;
-	}
-
-	/// <summary>
-	/// The gauge (its shader's _Alpha covers the spent part), the fuel icon, the low and out warnings
-	/// and the rising "+FUEL" of a refill.
-	/// </summary>
-	static HUD_Fuel Fuel(Transform parent)
-	{
-		HUD_Fuel fuel = Build.Add<HUD_Fuel>("HUD_Fuel", parent, -520, 270);
-		fuel.rend_pb_fuel = Build.Quad("pb_fuel", fuel.transform, 60, 0, 160, 20);
-		fuel.fuel_icon = Build.Localized("fuel_icon", fuel.transform, -70, 0, "HUD_fuel", 80, 40).gameObject;
-		fuel.fuel_low_warning = Build.Localized("fuel_low_warning", fuel.transform, 60, -40, "HUD_fuel_low", 240, 40).gameObject;
-		fuel.fuel_out_warning = Build.Localized("fuel_out_warning", fuel.transform, 60, -40, "HUD_fuel_out", 240, 40).gameObject;
-		fuel.fuel_added = Build.Go("fuel_added", fuel.transform, 60, 30);
-		fuel.fuel_added_obj = Build.Localized("txt_fuel_added", fuel.fuel_added.transform, 0, 0, "HUD_fuel_added", 120, 40).transform;
-		return fuel;
 	}
 
 	static HUD_MultiplayerPlayerInfo PlayerInfo(string name, Transform parent, float y)

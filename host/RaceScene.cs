@@ -115,6 +115,7 @@ static class RaceScene
 		post.SimpleOverlay = Resources.Load<Texture2D>("Overlay_Vignette");
 		post.Enable_SimpleOverlay = false;
 		post.ColorCorrection_LUT = new Texture2D(256, 16);
+		post.Color = Color.white;
 		BikeCamera bikeCamera = camGo.AddComponent<BikeCamera>();
 		bikeCamera.zzPostEffect = post;
 		camGo.AddComponent<Animation>();
@@ -176,7 +177,7 @@ class RoadView : MonoBehaviour
 			seen.Add("helicopter");
 		GhostBike ghost = FindObjectOfType<GhostBike>();
 		if (ghost != null)
-			seen.Add("ghost " + (ghost.transform.position.z - me.z).ToString("+0;-0", c) + " m");
+			seen.Add("ghost " + Mathf.RoundToInt(ghost.transform.position.z - me.z).ToString("+0;-0;0", c) + " m");
 		if (User.GameMode == eGameMode.Multiplayer)
 			seen.Add("finish " + (GameLogic.MULTIPLAYER_FINNISH_LINE - me.z).ToString("0", c) + " m");
 		GUI.Label(new Rect(0, 0, Screen.width, Screen.height), "road: " + string.Join(" | ", seen.ToArray()));

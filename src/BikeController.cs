@@ -30,11 +30,6 @@ public class BikeController : MonoBehaviour
 	/// </summary>
 	public const float RECENTRE_DISTANCE = 2000.0f;
 
-	/// <summary>
-	/// A full tank: seconds of riding, the size HUD_Fuel's gauge is drawn for.
-	/// </summary>
-	public const float FUEL_TANK = 180.0f;
-
 	const int GEARS = 5;
 
 	[HideInInspector] public Bike bike;
@@ -49,10 +44,6 @@ public class BikeController : MonoBehaviour
 	/// Distance taken off z by recentring the world; GetDistance adds it back.
 	/// </summary>
 	[HideInInspector] public float PlusDistance;
-	/// <summary>
-	/// Seconds of riding left in the tank; none is used in multiplayer.
-	/// </summary>
-	[HideInInspector] public float fuel = FUEL_TANK;
 
 	[Space(20)]
 	public CarGenerator[] carGenerators;
@@ -158,8 +149,10 @@ public class BikeController : MonoBehaviour
 			ghostRecord.effectiveSpeed = maxSpeed;
 			ghostRecord.randomSeed = MultiplayerVersusGUI.selectedGhostData.randomSeed;
 			ghostRecord.bps = new List<BikePosition>();
-			// Sample i is the position at i * recordTime, counted like the race time from the start.
-			RecordPosition();
+			// GhostBike plays from sample 3, so samples 0 to 3 all hold the start and sample 3 + i is
+			// the position at i * recordTime, counted like the race time from the start.
+			for (int i = 0; i <= 3; i++)
+				RecordPosition();
 		}
 	}
 
@@ -181,9 +174,6 @@ public class BikeController : MonoBehaviour
 		// The ride waits for the HUD's start counter.
 		bool riding = !HUD.needCounter;
 
-		if (riding && User.GameMode != eGameMode.Multiplayer)
-			fuel = Mathf.Max(0, fuel - dt);
-
 		float steer = 0;
 		if (riding)
 		{
@@ -197,7 +187,7 @@ public class BikeController : MonoBehaviour
 				// Braking 5 stops from 70 in about 9 s, braking 20 in about 2.5 s.
 				currentSpeed = Mathf.MoveTowards(currentSpeed, 0, braking * 1.5f * dt);
 			}
-			else if (Input.GetKey(KeyCode.UpArrow) && fuel > 0)
+			else if (Input.GetKey(KeyCode.UpArrow))
 			{
 				// Pulls hard from a standstill and eases off toward the top speed.
 				float acceleration = (6.0f + maxSpeed * 0.15f) * (1.0f - 0.7f * currentSpeed / maxSpeed);
@@ -240,14 +230,6 @@ public class BikeController : MonoBehaviour
 			if (User.GameMode == eGameMode.Multiplayer && transform.position.z >= GameLogic.MULTIPLAYER_FINNISH_LINE)
 			{
 				Finish();
-				return;
-			}
-
-			// With an empty tank the bike rolls to a stop, and that ends the run like a crash.
-			if (fuel <= 0 && currentSpeed <= 0)
-			{
-				crashed = true;
-				GameLogic.Instance.StartCoroutine(GameLogic.Instance.OnDie("fuel"));
 				return;
 			}
 		}
@@ -402,6 +384,10 @@ public class BikeController : MonoBehaviour
 		paused = pause;
 		foreach (CarGenerator carGenerator in carGenerators)
 			carGenerator.Pause(pause);
+		// The ghost waits too, as the race clock does.
+		GhostBike ghost = FindObjectOfType<GhostBike>();
+		if (ghost != null)
+			ghost.enabled = !pause;
 
 		if (bike.engineSound != null)
 		{
@@ -426,15 +412,6 @@ public class BikeController : MonoBehaviour
 	{
 		foreach (Car car in carPool.GetActiveCars())
 			car.InitMission();
-	}
-
-	/// <summary>
-	/// A near miss refills this share of the tank; the HUD's gauge shows it.
-	/// </summary>
-	public void AddFuel(float tankShare)
-	{
-		fuel = Mathf.Min(FUEL_TANK, fuel + tankShare * FUEL_TANK);
-		GUI2D.Instance.Hud.OnFuelAdded(tankShare * FUEL_TANK);
 	}
 
 	public void EnableHelicopter()
@@ -501,7 +478,7 @@ public class BikeController : MonoBehaviour
 
 	/// <summary>
 	/// After a crash: clears the traffic and the roadblock, puts the camera back and the bike on its
-	/// lane at half its top speed with a full tank.
+	/// lane at half its top speed.
 	/// </summary>
 	void Restart()
 	{
@@ -514,7 +491,6 @@ public class BikeController : MonoBehaviour
 		CameraLogic.Instance.OnRevive();
 
 		currentSpeed = maxSpeed * 0.5f;
-		fuel = FUEL_TANK;
 		nearMisses.Clear();
 		crashed = false;
 

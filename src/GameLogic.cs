@@ -405,7 +405,6 @@ public class GameLogic : MonoBehaviour
 			comboMult++;
 			comboScore += nearMissScore;
 			maxCombo = Mathf.Max(maxCombo, comboMult);
-			BikeController.Instance.AddFuel(nearMissFuelAdd);
 
 			MissionSystem.OnEvent(MissionSystem.Mission.eType.nearMissCars, 1.0f, true);
 

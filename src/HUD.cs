@@ -5,8 +5,8 @@ using System.Globalization;
 /// <summary>
 /// The race screen: score, distance, the running near-miss combo and the score multiplier, wheelie
 /// and oncoming-lane times, the police stars, the multiplayer standings, the start counter, the
-/// banners of a finished mission and of the multiplayer finish, the fuel gauge, the helmet overlays
-/// of the cockpit view, and the pause button (Escape does the same).
+/// banners of a finished mission and of the multiplayer finish, the helmet overlays of the cockpit
+/// view, and the pause button (Escape does the same).
 /// </summary>
 public class HUD : GUI_Base
 {
@@ -52,12 +52,6 @@ public class HUD : GUI_Base
 	public GameObject goMultiplayerFinish;
 	public TextMesh txt_multiplayerFinish;
 
-	/// <summary>
-	/// The fuel gauge; hidden in multiplayer, where no fuel is used.
-	/// </summary>
-	[Space(10)]
-	public HUD_Fuel fuel;
-
 	private bool isInitialized = false;
 
 	public void Init()
@@ -89,7 +83,6 @@ public class HUD : GUI_Base
 		goMultiplayerFinish.SetActive(false);
 
 		goMultiplayer.SetActive(multiplayer);
-		fuel.gameObject.SetActive(!multiplayer);
 		goPolice.SetActive(User.GameMode == eGameMode.Police);
 		UpdateStar(GameLogic.GetPoliceLevel);
 	}
@@ -125,8 +118,6 @@ public class HUD : GUI_Base
 	protected override void Update()
 	{
 		base.Update();
-
-		fuel.Refresh(BikeController.Instance.fuel);
 
 		if (GUI2D.Instance.tappedObject != null && GUI2D.Instance.tappedObject == btn_pause)
 			GUI2D.Instance.StartCoroutine(OnButtonPauseIE());
@@ -175,14 +166,6 @@ public class HUD : GUI_Base
 
 		if (goPolice.activeSelf != isPolice)
 			goPolice.SetActive(isPolice);
-	}
-
-	/// <summary>
-	/// The gauge's refill animation; refills in a row play one after another.
-	/// </summary>
-	public void OnFuelAdded(float amount)
-	{
-		StartCoroutine(fuel.OnFuelAdded(amount));
 	}
 
 	/// <summary>

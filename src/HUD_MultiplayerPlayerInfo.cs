@@ -91,6 +91,8 @@ public class HUD_MultiplayerPlayerInfo : MonoBehaviour
         goFinished.SetActive(isFinished);
         goFirst.SetActive(isFirst);
         goSecond.SetActive(!isFirst);
+        if (isFirst != isFirstLast)
+            StartCoroutine(MoveToPlace(isFirst));
 
         // Save first face
         isFirstLast = isFirst;

@@ -18,6 +18,9 @@ public abstract class IADAdapter
 	protected eAdNetwork adNetwork = eAdNetwork.None;
 
 	private float volumeBeforeAd = 1f;
+	// Videos started and not yet answered: a second start, even one the network refuses, keeps the
+	// volume saved by the first, and the last answer restores it.
+	private int videosShowing = 0;
 
 	public IADAdapter()
 	{
@@ -113,20 +116,23 @@ public abstract class IADAdapter
 	/// </summary>
 	protected void OnVideoAdStart()
 	{
-		volumeBeforeAd = AudioListener.volume;
+		if (videosShowing++ == 0)
+			volumeBeforeAd = AudioListener.volume;
 		AudioListener.volume = 0f;
 	}
 
 	protected void OnVideoAdFinished()
 	{
-		AudioListener.volume = volumeBeforeAd;
+		if (--videosShowing == 0)
+			AudioListener.volume = volumeBeforeAd;
 		if (PluginManager.ads != null && PluginManager.ads.OnVideoFinished != null)
 			PluginManager.ads.OnVideoFinished();
 	}
 
 	protected void OnVideoAdCancelled()
 	{
-		AudioListener.volume = volumeBeforeAd;
+		if (--videosShowing == 0)
+			AudioListener.volume = volumeBeforeAd;
 		if (PluginManager.ads != null && PluginManager.ads.OnVideoCancelled != null)
 			PluginManager.ads.OnVideoCancelled();
 	}

@@ -169,6 +169,60 @@ public class PublicCallsTests : GameTest
 	}
 
 	[Fact]
+	public void FuelGaugeCoversTheSpentPartWarnsWhenLowOrOutAndShowsRefillsInTurn()
+	{
+		LaunchToGarage();
+		GameObject go = new GameObject("HUD_Fuel");
+		go.SetActive(false);
+		HUD_Fuel fuel = go.AddComponent<HUD_Fuel>();
+		fuel.rend_pb_fuel = new GameObject("pb_fuel").AddComponent<MeshRenderer>();
+		fuel.fuel_icon = new GameObject("fuel_icon");
+		fuel.fuel_low_warning = new GameObject("fuel_low_warning");
+		fuel.fuel_out_warning = new GameObject("fuel_out_warning");
+		fuel.fuel_added = new GameObject("fuel_added");
+		fuel.fuel_added_obj = new GameObject("txt_fuel_added").AddComponent<MeshRenderer>().transform;
+		go.SetActive(true);
+		Assert.False(fuel.fuel_added.activeSelf);
+
+		fuel.Refresh(180);
+		Run("frames 1");
+		Assert.Equal(0f, fuel.rend_pb_fuel.material.GetFloat("_Alpha"));
+		Assert.False(fuel.fuel_low_warning.activeSelf || fuel.fuel_out_warning.activeSelf);
+
+		// Under 10 the warning and the icon blink together.
+		fuel.Refresh(9);
+		Assert.Equal(0.95f, fuel.rend_pb_fuel.material.GetFloat("_Alpha"));
+		HashSet<bool> shown = new HashSet<bool>();
+		for (int i = 0; i < 60; i++)
+		{
+			Run("frames 1");
+			Assert.Equal(fuel.fuel_low_warning.activeSelf, fuel.fuel_icon.activeSelf);
+			shown.Add(fuel.fuel_low_warning.activeSelf);
+		}
+		Assert.Equal(2, shown.Count);
+
+		fuel.Refresh(0);
+		Run("frames 1");
+		Assert.Equal(1f, fuel.rend_pb_fuel.material.GetFloat("_Alpha"));
+		Assert.True(fuel.fuel_out_warning.activeSelf && fuel.fuel_icon.activeSelf);
+		Assert.False(fuel.fuel_low_warning.activeSelf);
+
+		// The label holds for half a second, then rises and fades; a second refill waits its turn.
+		fuel.StartCoroutine(fuel.OnFuelAdded(45));
+		fuel.StartCoroutine(fuel.OnFuelAdded(45));
+		Run("wait 0.4");
+		Assert.Equal(Vector3.zero, fuel.fuel_added_obj.localPosition);
+		Run("wait 0.35");
+		Assert.True(fuel.fuel_added_obj.localPosition.y > 20);
+		Assert.True(fuel.fuel_added_obj.GetComponent<MeshRenderer>().material.color.a < 1);
+		Run("wait 0.4");
+		Assert.True(fuel.fuel_added.activeSelf);
+		Assert.Equal(Vector3.zero, fuel.fuel_added_obj.localPosition);
+		Run("wait 1.1");
+		Assert.False(fuel.fuel_added.activeSelf);
+	}
+
+	[Fact]
 	public void CoreManagerAnswersThroughThePlatformsAdapter()
 	{
 		LaunchToGarage();

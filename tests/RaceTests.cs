@@ -69,7 +69,7 @@ public class RaceTests : GameTest
 	public void OneWayRideScoresTrafficNearMissCombosWheeliesAndMissions()
 	{
 		StartRace("btn_oneWay");
-		Assert.Contains("[HUD] 0 m | 0 | II (btn_pause) | x1.0 | FUEL", Screen());
+		Assert.Contains("[HUD] 0 m | 0 | II (btn_pause) | x1.0\n", Screen());
 
 		string seen = RideAt(4, 20);
 		Assert.Matches("road: 241 km/h at x \\d\\.\\d \\| .*car x -?\\d+ \\d+ m", seen);
@@ -103,14 +103,14 @@ public class RaceTests : GameTest
 		BalanceTheGame.roadBlockDistances[0] = 100;
 		BalanceTheGame.PoliceLevelHelicopter = 1;
 		StartRace("btn_police", 7);
-		Assert.Matches("x1\\.5 \\| FUEL \\| \\*\n", Screen());
+		Assert.Matches("x1\\.5 \\| \\*\n", Screen());
 		Assert.Contains("police car behind", Screen());
 
 		// The traffic ahead drains away before the roadblock goes up; the gap is open at x 0.
 		string seen = RideAt(0, 25);
 		Assert.Matches("road: 241 km/h at x -?0\\.\\d \\| roadblock \\d+ m", seen);
 		Assert.Equal(1, GameLogic.GetPoliceLevel);
-		Assert.Contains("x8.8 | FUEL | * | *", Screen());
+		Assert.Contains("x8.8 | * | *", Screen());
 		Assert.Contains("| helicopter", Screen());
 		Assert.False(Bike.IsCrashed());
 	}
@@ -166,8 +166,11 @@ public class RaceTests : GameTest
 		Assert.Contains("[ResultsGUI] RESULTS | SCORE | " + Util.FormatCash(result.score) + " | DISTANCE | " + Util.FormatCash(result.distance) + " m | CASH | $" + Util.FormatCash(cash), Screen());
 		Assert.Contains("DOUBLE CASH (btn_doubleCash)", Screen());
 
+		// A second tap while the video plays is refused, and the sound still comes back after it.
+		Run("tap btn_doubleCash");
 		Run("tap btn_doubleCash");
 		Run("wait 1");
+		Assert.Equal(1f, AudioListener.volume);
 		Assert.Equal(2 * cash, User.Cash);
 		Assert.Contains("CASH | $" + Util.FormatCash(2 * cash), Screen());
 		Assert.DoesNotContain("btn_doubleCash", Screen());
@@ -240,8 +243,7 @@ public class RaceTests : GameTest
 		Run("tap btn_race");
 		Run("wait 4");
 		// The ghost starts a little ahead.
-		Assert.Contains("[HUD] 0 m | 0 | II (btn_pause) | x" + BikeDatas.GetBikeDataByID(bike).ScoreMultiplier.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + " | 2ND | 0 m | 00:04 | 1ST | 00:04", Screen());
-		Assert.DoesNotContain("FUEL", Screen());
+		Assert.Contains("[HUD] 0 m | 0 | II (btn_pause) | x" + BikeDatas.GetBikeDataByID(bike).ScoreMultiplier.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + " | 1ST | 00:04 | 2ND | 0 m | 00:04", Screen());
 	}
 
 	[Fact]
@@ -255,7 +257,11 @@ public class RaceTests : GameTest
 
 		string seen = RideAt(4, 30);
 		Assert.Matches("ghost -\\d+ m \\| finish \\d+ m", seen);
-		Assert.Contains("| 1ST |", seen);
+		// Overtaken, the ghost's entry slides down under the rider's and shrinks.
+		Assert.Matches("\\| 1ST \\| \\d+ m \\| 00:\\d\\d \\| 2ND \\| 00:\\d\\d\n", seen);
+		HUD hud = GUI2D.Instance.hud;
+		Assert.Equal(new Vector3(0.8f, 0.8f, 0.8f), hud.enemyInfo.transform.localScale);
+		Assert.True(hud.myInfo.transform.position.y > hud.enemyInfo.transform.position.y + 90);
 		seen = RideAt(4, 30);
 		Assert.True(Bike.IsFinished());
 		Assert.Matches("FINISH 00:5\\d", seen);
@@ -272,7 +278,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void MultiplayerRaceBehindTheGhostIsLostAndPaysNothing()
+	public void MultiplayerRaceBehindTheGhostIsLostPaysNothingAndLeavesAGhostThatRidesInStep()
 	{
 		MultiplayerRace(3, eBike.Scooter, 0);
 		// Seed 4's bundled ghosts take 56.7 to 77 s; the scooter needs about 80.
@@ -284,6 +290,27 @@ public class RaceTests : GameTest
 		Assert.Contains("PRIZE | $" + Util.FormatCash(GameLogic.Instance.multiplayerResultData.winnerCash), Screen());
 		Assert.Equal(0, User.Cash);
 		Assert.Equal(1, User.MultiplayerWins);
+
+		// The same ride again, on a new launch, against the ghost it recorded.
+		GhostData ride = GhostData.ghostDatas[GhostData.ghostDatas.Count - 1];
+		Relaunch();
+		Run("wait 2");
+		Run("wait 1");
+		GameModeSelectorGUI.multiplayerSeed = 3;
+		Run("tap btn_multiplayer");
+		MultiplayerVersusGUI.selectedGhostData = ride;
+		Run("tap btn_race");
+		Run("wait 4");
+		seen = RideAt(4, 40);
+		foreach (System.Text.RegularExpressions.Match lead in System.Text.RegularExpressions.Regex.Matches(seen, "ghost ([-+]?\\d+) m"))
+			Assert.InRange(int.Parse(lead.Groups[1].Value), -5, 5);
+
+		// It waits while the race is paused.
+		Run("tap btn_pause");
+		GhostBike ghost = Object.FindObjectOfType<GhostBike>();
+		float z = ghost.transform.position.z;
+		Run("wait 10");
+		Assert.Equal(z, ghost.transform.position.z);
 	}
 
 	[Fact]
@@ -299,48 +326,5 @@ public class RaceTests : GameTest
 
 		seen = RideAt(4, 10);
 		Assert.Matches("\\+\\d00 x\\d", seen);
-	}
-
-	[Fact]
-	public void FuelDrainsRefillsOnNearMissesAndAnEmptyTankEndsTheRun()
-	{
-		StartRace("btn_oneWay", 0, 500);
-		float full = Bike.fuel;
-		Run("hold UpArrow 5");
-		Assert.InRange(full - Bike.fuel, 5, 5.05f);
-
-		// A quarter of the tank back for each near miss.
-		Bike.fuel = 100;
-		float before = Bike.fuel;
-		for (int i = 0; i < 80 && Bike.fuel <= before; i++)
-		{
-			before = Bike.fuel;
-			RideAt(4, 0.25f);
-		}
-		Assert.Equal(before + BikeController.FUEL_TANK / 4, Bike.fuel, 0.5);
-		Assert.Contains("+FUEL", Screen());
-
-		// Slower than near misses count, so none refills the tank from here on.
-		Run("hold DownArrow 3");
-		Bike.fuel = 8;
-		string seen = string.Empty;
-		for (int i = 0; i < 6; i++)
-			seen += Run("frames 10") + Screen();
-		Assert.Contains("FUEL | LOW FUEL", seen);
-		RideAt(4, 9, 40);
-		Assert.Contains("FUEL | OUT OF FUEL", Screen());
-		float speed = Bike.currentSpeed;
-		Run("hold UpArrow 2");
-		Assert.True(Bike.currentSpeed < speed);
-		Run("hold DownArrow 15");
-		Assert.Equal(0f, Bike.currentSpeed);
-		Assert.True(Bike.IsCrashed());
-		Assert.Contains("Revive and ride on for $500?", Screen());
-
-		Run("tap btn_ok");
-		Assert.Equal(BikeController.FUEL_TANK, Bike.fuel);
-		Run("wait 3");
-		Run("hold UpArrow 1");
-		Assert.DoesNotContain("OUT OF FUEL", Screen());
 	}
 }
