@@ -48,8 +48,6 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { EngineLoop.Print("OpenURL: " + url); }
 
-        public static void Quit() { EngineLoop.QuitRequested = true; }
-
         internal static void Reset()
         {
             loadedLevel = -1;

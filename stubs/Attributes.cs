@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine's script attributes (Space, Header, Range, HideInInspector, RequireComponent,
-// SerializeField ...): headless, for running the game's scripts under .NET. Only RequireComponent (honoured by
-// AddComponent) and SerializeField (honoured by Instantiate) have an effect; the rest are editor hints.
+// Stand-in for the Unity engine's script attributes (Space, Header, Range, HideInInspector, RequireComponent
+// ...): headless, for running the game's scripts under .NET. Only RequireComponent (honoured by AddComponent)
+// has an effect; the rest are editor hints.
 using System;
 
 namespace UnityEngine
@@ -30,34 +30,7 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : PropertyAttribute
-    {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TextAreaAttribute : PropertyAttribute
-    {
-        public readonly int minLines, maxLines;
-        public TextAreaAttribute() { minLines = 3; maxLines = 3; }
-        public TextAreaAttribute(int minLines, int maxLines) { this.minLines = minLines; this.maxLines = maxLines; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class MultilineAttribute : PropertyAttribute
-    {
-        public readonly int lines;
-        public MultilineAttribute() { lines = 3; }
-        public MultilineAttribute(int lines) { this.lines = lines; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
-
-    /// <summary>Also copies a non-public field when the object is instantiated.</summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 
     /// <summary>AddComponent adds the named components first when they are missing.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]

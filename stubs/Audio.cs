@@ -19,7 +19,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         [System.NonSerialized] bool m_Playing;
         [System.NonSerialized] float m_Started;
 

@@ -77,11 +77,5 @@ namespace UnityEngine
         /// <summary>Runs the routine at once up to its first yield; it belongs to this behaviour and stops
         /// when its GameObject is deactivated or destroyed.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
-
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
-        public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

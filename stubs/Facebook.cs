@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK (Facebook.Unity: FB.ShareLink and the result interfaces): headless and offline,
 // for running the game's scripts under .NET. A share answers on the next frame: an "offline" error when there
-// is no connection, else a post id (or a cancel when a test sets FB.NextShareCancelled).
+// is no connection, else a post id.
 using System;
 using UnityEngine;
 
@@ -26,16 +26,12 @@ namespace Facebook.Unity
     {
         static int s_Posts;
 
-        static FB() { EngineLoop.OnReset(() => { NextShareCancelled = false; s_Posts = 0; }); }
-
-        /// <summary>Set by a test: the next shares are cancelled by the user.</summary>
-        public static bool NextShareCancelled { get; set; }
+        static FB() { EngineLoop.OnReset(() => { s_Posts = 0; }); }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
             ShareResult result;
             if (Application.internetReachability == NetworkReachability.NotReachable) result = new ShareResult { Error = "offline", RawResult = "{\"error\":\"offline\"}" };
-            else if (NextShareCancelled) result = new ShareResult { Cancelled = true, RawResult = "{\"cancelled\":true}" };
             else
             {
                 string id = "post_" + (++s_Posts);

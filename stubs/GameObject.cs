@@ -200,14 +200,5 @@ namespace UnityEngine
 
         /// <summary>An active object by name, or by path "a/b/c" ("/a/b" starts at a root).</summary>
         public static GameObject Find(string name) { return World.FindByPath(name); }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in World.LiveObjects())
-                if (go.tag == tag) return go;
-            return null;
-        }
     }
 }

@@ -29,12 +29,9 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return s_Held.Contains((int)key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains((int)key); }
-        public static bool GetKeyUp(KeyCode key) { return s_Up.Contains((int)key); }
-        public static bool GetMouseButton(int button) { return s_Held.Contains((int)KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return s_Down.Contains((int)KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return s_Up.Contains((int)KeyCode.Mouse0 + button); }
         public static Vector3 mousePosition { get { return s_MousePosition; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
 
         internal static void Queue(int code, bool down)
         {

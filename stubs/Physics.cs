@@ -52,7 +52,6 @@ namespace UnityEngine
     /// <summary>Marks an object as a physics body (needed for trigger and collision messages); it is not simulated.</summary>
     public class Rigidbody : Component
     {
-        public bool isKinematic { get; set; }
         public Vector3 velocity { get; set; }
     }
 
@@ -66,7 +65,6 @@ namespace UnityEngine
         public Collider collider { get; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Vector3 relativeVelocity { get { return Vector3.zero; } }
     }
 
     public class Collider2D : Component

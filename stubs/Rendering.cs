@@ -18,8 +18,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
@@ -238,7 +236,6 @@ namespace UnityEngine
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
         public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
         /// <summary>White when never set (the usual shader default).</summary>
@@ -299,8 +296,6 @@ namespace UnityEngine
 
         public static void SetGlobalVector(int nameID, Vector4 value) { s_GlobalVectors[nameID] = value; }
         public static void SetGlobalVector(string name, Vector4 value) { SetGlobalVector(PropertyToID(name), value); }
-        public static Vector4 GetGlobalVector(int nameID) { return s_GlobalVectors.TryGetValue(nameID, out Vector4 v) ? v : Vector4.zero; }
-        public static Vector4 GetGlobalVector(string name) { return GetGlobalVector(PropertyToID(name)); }
 
         internal static void Reset()
         {
@@ -390,8 +385,6 @@ namespace UnityEngine
         public static Color fogColor { get; set; }
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300f;
-        public static float fogDensity { get; set; } = 0.01f;
-        public static Color ambientLight { get; set; }
         public static Color ambientSkyColor { get; set; }
         public static float ambientIntensity { get; set; } = 1f;
         public static Material skybox { get; set; }
@@ -399,10 +392,9 @@ namespace UnityEngine
         internal static void Reset()
         {
             fog = false;
-            fogColor = ambientLight = ambientSkyColor = default(Color);
+            fogColor = ambientSkyColor = default(Color);
             fogStartDistance = 0f;
             fogEndDistance = 300f;
-            fogDensity = 0.01f;
             ambientIntensity = 1f;
             skybox = null;
         }

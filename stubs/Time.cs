@@ -9,19 +9,16 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; } = FrameLength;
         public static float unscaledDeltaTime { get; internal set; } = FrameLength;
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         internal static void Reset()
         {
             deltaTime = unscaledDeltaTime = FrameLength;
-            time = unscaledTime = realtimeSinceStartup = 0f;
+            time = realtimeSinceStartup = 0f;
             frameCount = 0;
             timeScale = 1f;
-            fixedDeltaTime = 0.02f;
         }
 
         internal static void Advance()
@@ -30,7 +27,6 @@ namespace UnityEngine
             unscaledDeltaTime = FrameLength;
             deltaTime = FrameLength * timeScale;
             time += deltaTime;
-            unscaledTime += FrameLength;
             realtimeSinceStartup += FrameLength;
         }
     }

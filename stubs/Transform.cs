@@ -146,7 +146,6 @@ namespace UnityEngine
         public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return LocalToWorld().MultiplyPoint(p); }
-        public Vector3 InverseTransformPoint(Vector3 p) { return LocalToWorld().Inverse().MultiplyPoint(p); }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         // ---- movement ----

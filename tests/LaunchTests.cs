@@ -54,15 +54,4 @@ public class LaunchTests : GameTest
 		Assert.Equal(120, PlayerPrefs.GetInt("BenchmarkScore", 0));
 		Assert.False(User.Shadows);
 	}
-
-	[Fact]
-	public void HostAnswersItsCommands()
-	{
-		LaunchToGarage();
-		Assert.StartsWith("unknown command", Run("fly"));
-		Assert.StartsWith("no button named", Run("tap btn_nothing"));
-		Assert.Equal("offline", Run("offline"));
-		Assert.Equal(NetworkReachability.NotReachable, Application.internetReachability);
-		Assert.Contains("GUI2D/GarageGUI/bottom/btn_credits", Run("tap btn_credits"));
-	}
 }

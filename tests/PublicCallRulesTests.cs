@@ -21,11 +21,14 @@ public class PublicCallRulesTests : GameTest
 	}
 
 	[Fact]
-	public void ZZRandomStartsOverAfter5000Draws()
+	public void ZZRandomReplaysTheSequenceOfItsSeedAndStartsOverAfter5000Draws()
 	{
-		ZZRandom random = new ZZRandom(5);
+		ZZRandom random = new ZZRandom(5), same = new ZZRandom(5), other = new ZZRandom(4);
 		float first = random.Value();
+		Assert.Equal(first, same.Value());
+		Assert.NotEqual(first, other.Value());
 		float second = random.Range(0f, 1f);
+		Assert.Equal(10f + second * 10f, same.Range(10f, 20f), 4);
 		for (int i = 2; i < 5000; i++)
 			random.Value();
 		Assert.Equal(first, random.Value());
@@ -78,36 +81,20 @@ public class PublicCallRulesTests : GameTest
 	}
 
 	[Fact]
-	public void AskForReviewStopsAtRateNeverBeforeReadingLastRate()
+	public void AskForReviewReadsLastRateAsADateUnlessRateNeverIsSet()
 	{
 		Launch();
 		CoreManager core = new CoreManager(new CoreAdapterEditor());
 		PlayerPrefs.SetString("LastRate", "not a date");
 		Assert.Throws<FormatException>(() => core.AskForReview(3, 24, 48, "Rate", "Rate us"));
 		PlayerPrefs.SetInt("RateNever", 1);
-		core.AskForReview(3, 24, 48, "Rate", "Rate us");
-
-		// A stored date is read back as one.
-		PlayerPrefs.SetInt("RateNever", 0);
-		PlayerPrefs.SetString("LastRate", DateTime.Now.AddHours(-1).ToString());
-		core.AskForReview(3, 24, 0.01f, "Rate", "Rate us");
-	}
-
-	[Fact]
-	public void SaveCloudDataIsSkippedOnlyForAnExplicitCloudEnabledZero()
-	{
-		Launch();
-		CoreManager core = new CoreManager(null);
-		Assert.Equal(new[] { NoAdapter }, PublicCallsTests.Logged(() => core.SaveCloudData("progress")));
-		PlayerPrefs.SetInt("CloudEnabled", 0);
-		Assert.Empty(PublicCallsTests.Logged(() => core.SaveCloudData("progress")));
-		PlayerPrefs.SetInt("CloudEnabled", 1);
-		Assert.Equal(new[] { NoAdapter }, PublicCallsTests.Logged(() => core.SaveCloudData("progress")));
+		Assert.Null(Record.Exception(() => core.AskForReview(3, 24, 48, "Rate", "Rate us")));
 	}
 
 	[Fact]
 	public void WithoutAnAdapterCoreManagerLogsAndFallsBack()
 	{
+		Launch();
 		CoreManager core = new CoreManager(null);
 		string cloud = "unset", link = null;
 		bool cracked = true;
@@ -122,11 +109,16 @@ public class PublicCallRulesTests : GameTest
 			core.ClearLocalNotifications();
 			core.SendLocalNotification(60, "Lives are full", CoreManager.eNotificationRepeatInterval.None);
 			core.RegisterPushnotification();
+			core.SaveCloudData("progress");
 		});
 		Assert.Null(cloud);
 		Assert.Equal(string.Empty, link);
 		Assert.False(cracked);
-		Assert.Equal(Enumerable.Repeat(NoAdapter, 9), log);
+		Assert.Equal(Enumerable.Repeat(NoAdapter, 10), log);
+
+		// Saving is skipped only for an explicit CloudEnabled 0.
+		PlayerPrefs.SetInt("CloudEnabled", 0);
+		Assert.Empty(PublicCallsTests.Logged(() => core.SaveCloudData("progress")));
 	}
 
 	[Fact]

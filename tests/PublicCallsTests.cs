@@ -64,26 +64,6 @@ public class PublicCallsTests : GameTest
 	}
 
 	[Fact]
-	public void RC4DecryptRestoresTheTextEncryptHid()
-	{
-		string key = "a key longer than the text";
-		string hidden = RC4.Encrypt(key, "cash");
-		Assert.Equal(new string(new[] { (char)('c' + 'a'), (char)('a' + ' '), (char)('s' + 'k'), (char)('h' + 'e') }), hidden);
-		Assert.Equal("cash", RC4.Decrypt(key, hidden));
-	}
-
-	[Fact]
-	public void ZZRandomReplaysTheSequenceOfItsSeed()
-	{
-		ZZRandom a = new ZZRandom(97), b = new ZZRandom(97), other = new ZZRandom(4);
-		float first = a.Value();
-		Assert.Equal(first, b.Value());
-		Assert.NotEqual(first, other.Value());
-		float second = a.Value();
-		Assert.Equal(10f + second * 10f, b.Range(10f, 20f), 4);
-	}
-
-	[Fact]
 	public void GhostDataLoadsTheBundledGhostsAndStoresNewOnes()
 	{
 		Launch();

@@ -96,7 +96,7 @@ namespace UnityEngine
 
         static bool IsSerializedField(FieldInfo f)
         {
-            if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) return false;
+            if (!f.IsPublic) return false;
             return IsSerializableType(f.FieldType);
         }
 

@@ -132,17 +132,6 @@ namespace UnityEngine
                 if (!c.m_Stopped && !c.m_Done && c.m_Wait == Coroutine.Wait.EndOfFrame) Step(c);
         }
 
-        internal static void Stop(MonoBehaviour owner, Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == owner) Halt(routine);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in s_Live.ToArray())
-                if (c.m_Owner == owner && c.m_Routine == routine) Halt(c);
-        }
-
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine c in s_Live.ToArray())

@@ -39,9 +39,6 @@ namespace UnityEngine
         /// <summary>Where Debug.Log and friends print.</summary>
         public static Action<string> LogSink { get; set; } = Console.WriteLine;
 
-        /// <summary>Set by Application.Quit.</summary>
-        public static bool QuitRequested { get; internal set; }
-
         /// <summary>The GUI.Label texts of the last frame's OnGUI.</summary>
         public static IReadOnlyList<string> GuiLabels { get { return s_GuiLabels; } }
 
@@ -178,7 +175,7 @@ namespace UnityEngine
         // ---- host input and device ----
 
         /// <summary>Queues a key change; each key takes one change per frame, so a press and release set
-        /// before the same frame still give a GetKeyDown frame and then a GetKeyUp frame.</summary>
+        /// before the same frame still give a frame of the press and then one of the release.</summary>
         public static void SetKey(KeyCode key, bool down) { Input.Queue((int)key, down); }
 
         public static void SetMouseButton(int button, bool down) { Input.Queue((int)KeyCode.Mouse0 + button, down); }
@@ -193,7 +190,6 @@ namespace UnityEngine
         }
 
         public static void SendApplicationPause(bool paused) { SendToActive("OnApplicationPause", paused); }
-        public static void SendApplicationFocus(bool focused) { SendToActive("OnApplicationFocus", focused); }
 
         static void SendToActive(string message, bool value)
         {
@@ -214,7 +210,6 @@ namespace UnityEngine
             s_GuiLabels.Clear();
             s_Timers.Clear();
             s_PendingLoad = -1;
-            QuitRequested = false;
             Resources.Reset();
             Time.Reset();
             Input.Reset();
