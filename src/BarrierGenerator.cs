@@ -79,12 +79,15 @@ public class BarrierGenerator : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Clears any placed barrier and pushes the next roadblock 500 further away.
+	/// Clears any placed barrier, lets the traffic flow again and pushes the next roadblock 500
+	/// further away.
 	/// </summary>
 	public void Restart ()
 	{
 		if (state >= 2)
 			DeSpawn (lastBarrier);
+		foreach (CarGenerator carGenerator in carGenerators)
+			carGenerator.PauseEmitCars (false);
 		state = 0;
 		nextDistance += 500;
 		

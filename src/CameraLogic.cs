@@ -228,8 +228,10 @@ public class CameraLogic : MonoBehaviour
 			this.pos.z += this.shiftingForce * this.shiftingDir * Time.deltaTime * 10f;
 		}
 		this.pos.y = Mathf.Max(this.pos.y, 0.15f);
-		// Z is locked to the bike at the set offset every frame, so the eased z above is not kept.
-		this.pos.z = this.vhcCamOffset.z + BikeController.Instance.transform.position.z;
+		// In plain follow mode z is locked to the bike at the set offset every frame, so the eased z
+		// above is not kept there.
+		if (this.type == CameraLogic.eType.follow)
+			this.pos.z = this.vhcCamOffset.z + BikeController.Instance.transform.position.z;
 		this.tr.position = this.pos;
 	}
 	private void MoveToPos(float speed)

@@ -272,7 +272,7 @@ public class Car : MonoBehaviour {
             wheel.localEulerAngles = new Vector3(wheelX, 0, 0);
         }
 
-        if (needArrow)
+        if (needArrow || range.y > 0)
         {
             if (range.y > 0)
             {
@@ -293,7 +293,7 @@ public class Car : MonoBehaviour {
         // to 5 below it. carAhead is set because CanMoveForward just returned false.
         if (!CanMoveForward() && User.GameMode != eGameMode.Multiplayer)
         {
-            if (carAhead.CanMoveForward() && carAhead.currentSpeed + 5 <= this.maxSpeed)
+            if (carAhead.CanMoveForward() && currentSpeed + 5 <= this.maxSpeed)
             {
                 carAhead.currentSpeed = currentSpeed + 5;
             }

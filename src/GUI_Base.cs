@@ -149,7 +149,7 @@ public class GUI_Base : MonoBehaviour
         if (anim != null)
         {
             anim.Play("GUI_Popup_Show");
-            yield return new WaitForSeconds(anim.clip.length);
+            yield return new WaitForSeconds(anim.GetClip("GUI_Popup_Show").length);
         }
     }
 
@@ -168,7 +168,7 @@ public class GUI_Base : MonoBehaviour
         if (isPopup)
             yield return GUI2D.Instance.StartCoroutine(HidePopup());
         else
-            GUI2D.Instance.StartCoroutine(AnimOut());
+            yield return GUI2D.Instance.StartCoroutine(AnimOut());
 
         if (goBtnBlack != null)
           goBtnBlack.transform.parent = transform;
@@ -184,7 +184,7 @@ public class GUI_Base : MonoBehaviour
         if (anim != null)
         {
             anim.Play("GUI_Popup_Hide");
-            yield return new WaitForSeconds(anim.clip.length);
+            yield return new WaitForSeconds(anim.GetClip("GUI_Popup_Hide").length);
         }
     }
 
@@ -239,11 +239,12 @@ public class GUI_Base : MonoBehaviour
             bottomPos.y             = bottomTo;
             animComponentBottom.localPosition   = bottomPos;
         }
+        isAnimating = false;
     }
     
     public virtual IEnumerator AnimOut()
     {
-        isAnimating = false;
+        isAnimating = true;
         Debug.Log("ANIM OUT - " + gameObject.name);
         float t = 0;
         while (t < 1)
@@ -271,6 +272,7 @@ public class GUI_Base : MonoBehaviour
         
         if (animComponentBottom != null)
             animComponentBottom.gameObject.SetActive(false);
+        isAnimating = false;
     }
     
     public virtual void OnGUILayoutChanged()

@@ -205,6 +205,7 @@ public class GameLogic : MonoBehaviour
 		time = 0;
 
 		this.isTrafficJam = false;
+		this.isTrafficJamBackward = false;
 
 		User.PlayCount++;
 
@@ -443,7 +444,7 @@ public class GameLogic : MonoBehaviour
 			case eCarColor.grey:
 				MissionSystem.OnEvent(MissionSystem.Mission.eType.nearMissGreyCars, 1.0f, true);
 				break;
-			case eCarColor.green:
+			case eCarColor.white:
 				MissionSystem.OnEvent(MissionSystem.Mission.eType.nearMissWhiteCars, 1.0f, true);
 				break;
 			case eCarColor.blue:
@@ -628,7 +629,7 @@ public class GameLogic : MonoBehaviour
 		else
 		{
 			BikeData bikeData = BikeDatas.GetBikeDataByID(ghost.ghostData.bike);
-			var bikeSpeed = bikeData.MaxSpeed[User.GetBikeLevel((eBike)User.SelectedBike, eUpgrade.speed)];
+			var bikeSpeed = bikeData.MaxSpeed[ghost.ghostData.upg_speed];
 			
 			var bikeSpeedMultiplier = 1.0f + Mathf.Max((bikeSpeed - 85.0f) / 25.0f, 0.0f);
 			var cash = Mathf.RoundToInt(1000 * bikeSpeedMultiplier);

@@ -87,7 +87,7 @@ public class GarageCamera : MonoBehaviour {
         if (isFreeCam)
             targetPos = - current_CamDistance;
 
-        cam.transform.localPosition = new Vector3(0.0f, 0.0f, -target_CamDistance);
+        cam.transform.localPosition = new Vector3(0.0f, 0.0f, -current_CamDistance);
     }
 
     void Init()

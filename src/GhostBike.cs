@@ -56,8 +56,8 @@ public class GhostBike : MonoBehaviour
         var prev = currentBpsIndex == 0 ? Vector2.zero : ghostData.bps[currentBpsIndex - 1].pos;
         var pos1 = ghostData.bps[currentBpsIndex]     .pos;
         var pos2 = ghostData.bps[currentBpsIndex + 1] .pos;
-        // The outgoing tangent sample is clamped to count-3.
-        var next = ghostData.bps[Mathf.Min(currentBpsIndex + 2, bpsCount - 3)].pos;
+        // The outgoing tangent sample is clamped to the last one.
+        var next = ghostData.bps[Mathf.Min(currentBpsIndex + 2, bpsCount - 1)].pos;
 
         //ゴーストタイムアップ【＝ピットイン】中はモデル（ゴースト）をバギー側で見れないので転置しておく
         fullElapsedTime += Time.deltaTime;

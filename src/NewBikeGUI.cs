@@ -54,8 +54,7 @@ public class NewBikeGUI : GUI_Base {
 	}
 	private IEnumerator OnButtonSkipIE()
 	{
-		// The shine plays on the buy button even though skip was pressed.
-		GUI2D.Instance.PlayFX_YellowButtonShine(btn_buy);
+		GUI2D.Instance.PlayFX_YellowButtonShine(btn_skip);
 		SoundManager.Instance.Play2D(SoundManager.eSoundClip2D.GUI_Button_02, 1);
 		yield return GUI2D.Instance.StartCoroutine(GUI2D.Instance.CloseNewBikeGUI());
 	}

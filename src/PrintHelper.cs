@@ -223,6 +223,8 @@ public class PrintHelper  {
                 image.color = Color.black;
             }
         }
+        if (obj == null)
+            return;
         GameObject newObj = new GameObject("text");//创建text
         Text text = newObj.AddComponent<Text>();//组件
         text.raycastTarget = false;
@@ -271,7 +273,7 @@ public class PrintHelper  {
                 priceText.rectTransform.localPosition = new Vector3(0, 0, 0);
                 newOBJ.transform.SetParent(obj.transform, false);
 
-                priceText.font = new Font("Arial");
+                priceText.font = Font.CreateDynamicFontFromOSFont("Arial", 18);
             }
             
         }

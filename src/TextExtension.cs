@@ -12,7 +12,7 @@ public class TextExtension : MonoBehaviour
     /// </summary>
     public void SetShadows(Text originalText, Color borderColor)
     {
-        if (shadows == null && borderColor != Color.white)
+        if ((shadows == null || shadows.Count == 0) && borderColor != Color.white)
         {
             // The wrapper takes the text's parent and position, so the text and its four copies
             // move as one group.

@@ -38,7 +38,8 @@ public class TextShadow : MonoBehaviour
         trShadow.GetComponent<TextMesh>().characterSize = originalText.characterSize;
         trShadow.GetComponent<TextMesh>().alignment = originalText.alignment;
         trShadow.GetComponent<TextMesh>().color = this.color;
-        trShadow.localScale = originalText.transform.localScale;
+        // The shadow is a child of the text, so it takes the text's scale through its parent.
+        trShadow.localScale = Vector3.one;
     }
 
 }

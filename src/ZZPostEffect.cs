@@ -180,6 +180,7 @@ public class ZZPostEffect : PostEffectsBase
 		// Stays true when no effect is active, so the final step is a plain copy and skips the
 		// combine pass.
 		bool isNull = true;
+		RenderTexture blurTex = null, radialBlurTex = null;
         material.mainTexture = source;
 		if(Permit_Blur && Enable_Blur && Blur_Intensity != 0)
 		{
@@ -187,15 +188,13 @@ public class ZZPostEffect : PostEffectsBase
             material.EnableKeyword("ZZ_BLUR");
 			// Quality 0 to 4 sets the divisor from 3 down to 1; quality 2 on a 1920 wide source
 			// gives 960.
-			RenderTexture blurTex = RenderTexture.GetTemporary ((int)(source.width/(3-(Blur_Quality*0.5f))), (int)(source.height/(3-(Blur_Quality*0.5f))), source.depth);
+			blurTex = RenderTexture.GetTemporary ((int)(source.width/(3-(Blur_Quality*0.5f))), (int)(source.height/(3-(Blur_Quality*0.5f))), source.depth);
 			blurTex.filterMode = FilterMode.Bilinear;
 			material.SetFloat("_Blur_Intensity", Blur_Intensity);
 			Graphics.Blit (source, blurTex, material, 0);
 			
+			// Held until the final combine pass has sampled it.
 			material.SetTexture("_Blur_Tex", blurTex);
-			// Released straight after binding; the shader still samples it in the final combine
-			// pass this frame.
-			RenderTexture.ReleaseTemporary(blurTex);
 		}
 		else
 			material.DisableKeyword("ZZ_BLUR");
@@ -210,7 +209,7 @@ public class ZZPostEffect : PostEffectsBase
             material.EnableKeyword("ZZ_RADIAL_BLUR");
 			// Quality 1 to 3 gives divisor 3, 2 or 1; quality 3 would make it 0 and divide by
 			// zero, but the range tops out at 3, where the divisor is 1.
-			RenderTexture radialBlurTex = RenderTexture.GetTemporary ( source.width/(4-RadialBlur_Quality), source.height/(4-RadialBlur_Quality), source.depth);
+			radialBlurTex = RenderTexture.GetTemporary ( source.width/(4-RadialBlur_Quality), source.height/(4-RadialBlur_Quality), source.depth);
 			radialBlurTex.filterMode = FilterMode.Bilinear;
 			material.SetFloat("_RadialBlur_CenterX", RadialBlur_CenterX);
 			material.SetFloat("_RadialBlur_CenterY", RadialBlur_CenterY);
@@ -223,7 +222,6 @@ public class ZZPostEffect : PostEffectsBase
 				Graphics.Blit (source, radialBlurTex, material, 1);
 			
 			material.SetTexture("_RadialBlur_Tex", radialBlurTex);
-			RenderTexture.ReleaseTemporary(radialBlurTex);
 		}
 		else
 			material.DisableKeyword("ZZ_RADIAL_BLUR");
@@ -342,7 +340,10 @@ public class ZZPostEffect : PostEffectsBase
         else
             Graphics.Blit(source, destination);
 			
-		// The bloom texture stays held until after the final combine, then it is released.
+		// The blur, radial blur and bloom textures stay held until after the final combine, then
+		// they are released.
+		RenderTexture.ReleaseTemporary(blurTex);
+		RenderTexture.ReleaseTemporary(radialBlurTex);
 		if(bloomTex != null)
 		{
 			RenderTexture.active = null;
@@ -412,8 +413,10 @@ public class ZZPostEffect : PostEffectsBase
                 yield return 0;
             }
 
-            // After the fade-out the overlay is disabled so it costs nothing.
-            Enable_SimpleOverlay = false;
+            // After the fade-out the overlay is disabled so it costs nothing, unless a fade-in has
+            // taken over meanwhile.
+            if (!isShow)
+                Enable_SimpleOverlay = false;
         }
 
     }
@@ -460,6 +463,10 @@ public class ZZPostEffect : PostEffectsBase
 
         material.EnableKeyword("ZZ_COLOR_CORRECTION_BLEND");
 
+        // With no main LUT yet, the new one becomes the main one at once and the contribution
+        // fades in.
+        if (ColorCorrection_LUT == null)
+            ChangeLUTTexture(newTex, ColorCorrection_Contribution, 0);
         float oContrib = ColorCorrection_Contribution;
         ColorCorrection_LUT_Blend = newTex;
         material.SetTexture("_ColorCorrection_LUT_Blend", newTex);

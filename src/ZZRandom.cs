@@ -16,8 +16,9 @@ public class ZZRandom
 	public ZZRandom(int seed)
 	{
 		this.randomList = new List<float>();
-		// Seeds the shared Unity generator only while the list is filled, then reseeds it from the
-		// game time so other random calls do not follow this seed.
+		// Seeds the shared Unity generator only while the list is filled, then puts back where it
+		// stood, so other random calls do not follow this seed.
+		UnityEngine.Random.State state = UnityEngine.Random.state;
 		UnityEngine.Random.seed = seed;
 		this.seed = seed;
 		for (int i = 0; i < this.numRandoms; i++)
@@ -25,7 +26,7 @@ public class ZZRandom
 			this.randomList.Add(UnityEngine.Random.value);
 		}
 		this.currentIndex = 0;
-		UnityEngine.Random.seed = (int)Time.time;
+		UnityEngine.Random.state = state;
 	}
 
 	public float Value()

@@ -320,8 +320,8 @@ public class RaceTests : GameTest
 		// 45 m/s passes the cars (15-30 m/s) below 75 % of the scooter's 67.
 		string seen = RideAt(4, 25, 45);
 		Assert.True(MissionSystem.missionParams[1] >= 3);
-		// A car alongside in the next lane, inside its near-miss box.
-		Assert.Matches("road: 1[56]\\d km/h at x \\d\\.\\d \\| .*car x [26] [0-3] m", seen);
+		// A car alongside in the next lane, inside its near-miss box (up to 3 m ahead or behind).
+		Assert.Matches("road: 1[56]\\d km/h at x \\d\\.\\d \\| .*car x [26] -?[0-3] m", seen);
 		Assert.DoesNotMatch("\\+\\d00 x\\d", seen);
 
 		seen = RideAt(4, 10);
