@@ -280,6 +280,16 @@ public class MenuTests : GameTest
 		Run("tap btn_credits");
 		Run("wait 1");
 		Assert.Contains("Thanks for riding!", Screen());
+		// Back slides the screen out for a quarter of a second before it goes.
+		GameObject credits = Object.FindObjectOfType<CreditsGUI>().gameObject;
+		Run("hold Escape 0.1");
+		Assert.True(credits.activeSelf);
+		Run("wait 0.5");
+		Assert.False(credits.activeSelf);
+		Assert.Contains("[GarageGUI]", Screen());
+
+		Run("tap btn_credits");
+		Run("wait 1");
 		Run("tap CreditsGUI/btn_back");
 		Run("wait 1");
 		Assert.Contains("[GarageGUI]", Screen());

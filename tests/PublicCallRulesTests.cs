@@ -33,6 +33,13 @@ public class PublicCallRulesTests : GameTest
 			random.Value();
 		Assert.Equal(first, random.Value());
 		Assert.Equal(second, random.Value());
+
+		// Other random calls go on as if it had never been made.
+		UnityEngine.Random.seed = 7;
+		float next = UnityEngine.Random.value;
+		UnityEngine.Random.seed = 7;
+		new ZZRandom(5);
+		Assert.Equal(next, UnityEngine.Random.value);
 	}
 
 	[Fact]

@@ -249,6 +249,7 @@ public class PublicCallsTests : GameTest
 	{
 		LaunchToGarage();
 		TextMesh label = Label(400, 60, 5);
+		label.transform.localScale = new Vector3(0.5f, 0.5f, 1);
 		TextShadow shadow = label.gameObject.AddComponent<TextShadow>();
 		shadow.color = Color.red;
 		shadow.offset = new Vector2(3, -4);
@@ -264,6 +265,8 @@ public class PublicCallsTests : GameTest
 		Assert.Equal(label.characterSize, copy.characterSize);
 		Assert.Equal(Color.red, copy.color);
 		Assert.Equal(new Vector3(3, -4, 0.05f), copies[0].localPosition);
+		// The copy is drawn at the text's own size.
+		Assert.Equal(label.transform.lossyScale, copies[0].lossyScale);
 		Assert.Null(copy.GetComponent<TextShadow>());
 	}
 
@@ -283,6 +286,8 @@ public class PublicCallsTests : GameTest
 		// A white border draws nothing.
 		extension.SetShadows(text, Color.white);
 		Assert.Null(extension.shadows);
+		// A component placed in a scene has its list loaded empty.
+		extension.shadows = new List<Text>();
 
 		extension.SetShadows(text, Color.black);
 		extension.SetShadows(text, Color.black);
@@ -332,6 +337,10 @@ public class PublicCallsTests : GameTest
 		string path = "==/";
 		helper.GetParentNames(label.transform, ref path);
 		Assert.Equal("/ShopCanvas/btn_buy/ValvirelPriceText==/", path);
+		// A name that matches nothing adds no label anywhere.
+		int objects = UnityEngine.Object.FindObjectsOfType<Text>().Length;
+		helper.AddGetText("btn_none");
+		Assert.Equal(objects, UnityEngine.Object.FindObjectsOfType<Text>().Length);
 		helper.HideByName("btn_buy");
 		Assert.False(button.activeSelf);
 	}
@@ -360,6 +369,15 @@ public class PublicCallsTests : GameTest
 		Run("wait 0.5");
 		Assert.False(post.Enable_SimpleOverlay);
 		Assert.False(post.material.IsKeywordEnabled("ZZ_SIMPLE_OVERLAY"));
+
+		// A quick fade-in that takes over a running fade-out leaves the overlay on.
+		post.ShowOverlay(true, false, 0);
+		post.ShowOverlay(false, true, 2f);
+		Run("wait 0.1");
+		post.ShowOverlay(true, true, 100f);
+		Run("frames 3");
+		Assert.True(post.Enable_SimpleOverlay);
+		Assert.Equal(1f, post.material.GetFloat("_SimpleOverlay_Intensity"));
 	}
 
 	[Fact]
@@ -369,7 +387,15 @@ public class PublicCallsTests : GameTest
 		ZZPostEffect post = Camera.main.GetComponent<ZZPostEffect>();
 		Assert.False(post.material.IsKeywordEnabled("ZZ_COLOR_CORRECTION"));
 
+		// Faded in on a camera with no LUT assigned, the new one is the main one from the start.
+		post.ColorCorrection_LUT = null;
 		Texture2D lut = new Texture2D(1024, 32);
+		post.ChangeLUTTexture(lut, 0.8f, 0.5f);
+		Run("wait 0.25");
+		Assert.True(post.material.IsKeywordEnabled("ZZ_COLOR_CORRECTION"));
+		Assert.Same(lut, post.material.GetTexture("_ColorCorrection_LUT"));
+		Assert.InRange(post.material.GetFloat("_ColorCorrection_Contribution"), 0.3f, 0.5f);
+		Run("wait 0.5");
 		post.ChangeLUTTexture(lut, 0.8f, 0);
 		Run("frames 1");
 		Assert.Same(lut, post.material.GetTexture("_ColorCorrection_LUT"));
@@ -397,6 +423,15 @@ public class PublicCallsTests : GameTest
 		// A point far off to the left pins the centre to the left edge.
 		post.SetRadialBlurCenter(cam.position + cam.forward * 10 - cam.right * 1000);
 		Assert.Equal(0f, post.RadialBlur_CenterX);
+
+		// Blur and radial blur of the same size each keep their own texture for the combine pass.
+		post.Blur_Intensity = 0.005f;
+		post.Blur_Quality = 0;
+		post.RadialBlur_Quality = 1;
+		Run("frames 1");
+		Assert.True(post.material.IsKeywordEnabled("ZZ_RADIAL_BLUR"));
+		Assert.Equal(post.material.GetTexture("_Blur_Tex").width, post.material.GetTexture("_RadialBlur_Tex").width);
+		Assert.NotSame(post.material.GetTexture("_Blur_Tex"), post.material.GetTexture("_RadialBlur_Tex"));
 	}
 
 	[Fact]
