@@ -435,6 +435,21 @@ public class PublicCallsTests : GameTest
 	}
 
 	[Fact]
+	public void ThirdPersonCameraKeepsAFixedPoseItIsGiven()
+	{
+		LaunchToGarage();
+		User.CameraMode = 1;
+		Application.LoadLevel("game");
+		Run("frames 3");
+		CameraLogic camera = CameraLogic.Instance;
+		Assert.True(camera.enabled);
+		Vector3 pose = new Vector3(3, 4, BikeController.Instance.transform.position.z + 40);
+		camera.SetFixed(CameraLogic.eType.fix, pose, new Vector3(10, 180, 0), 50);
+		Run("wait 1");
+		Assert.Equal(pose, camera.transform.position);
+	}
+
+	[Fact]
 	public void ApplyLevelDataSetsLightFogSkyAndFlaresOfTheLevel()
 	{
 		LaunchRace();

@@ -97,6 +97,24 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
+	public void MissionArrowShowsOnACarAsItDrivesIntoTheMissionsStretch()
+	{
+		// Level 18's second mission: 10 near misses of ambulances between 3 and 5 km.
+		StartRace("btn_twoWay", 17);
+		RideAt(0, 3);
+		Car car = Bike.GetCarPool().GetActiveCars().Find(c => !c.isBackward);
+		car.carType = eCarType.ambulance;
+		// Met a little before 3 km, it has no arrow until it gets there.
+		car.transform.position = new Vector3(car.transform.position.x, 0, 2990 - Bike.PlusDistance);
+		car.InitMission();
+		GameObject arrow = car.transform.Find("Arrow(Clone)").gameObject;
+		Assert.False(arrow.activeSelf);
+		Run("wait 1");
+		Assert.True(car.transform.position.z + Bike.PlusDistance > 3000);
+		Assert.True(arrow.activeSelf);
+	}
+
+	[Fact]
 	public void PoliceChaseRoadblocksRaiseThePoliceLevelAndCallTheHelicopter()
 	{
 		// The first roadblock comes after 100 m instead of 2000, and the helicopter with it.
@@ -113,6 +131,17 @@ public class RaceTests : GameTest
 		Assert.Contains("x8.8 | * | *", Screen());
 		Assert.Contains("| helicopter", Screen());
 		Assert.False(Bike.IsCrashed());
+
+		// A crash while the traffic is held back for the next roadblock: the revive lets it flow.
+		User.EarnCash(500);
+		BarrierGenerator barriers = BarrierGenerator.Instance;
+		for (int i = 0; i < 100 && barriers.state != 1; i++)
+			RideAt(0, 0.5f);
+		Assert.Equal(1, barriers.state);
+		CrashInLane();
+		Run("tap btn_ok");
+		Assert.Equal(0, barriers.state);
+		Assert.All(barriers.carGenerators, generator => Assert.False(generator.pauseEmit));
 	}
 
 	[Fact]
@@ -282,7 +311,18 @@ public class RaceTests : GameTest
 	{
 		MultiplayerRace(3, eBike.Scooter, 0);
 		// Seed 4's bundled ghosts take 56.7 to 77 s; the scooter needs about 80.
-		string seen = RideAt(4, 85);
+		Transform rival = Object.FindObjectOfType<GhostBike>().transform;
+		string seen = string.Empty;
+		while (rival.position.z < 4900)
+			seen += RideAt(4, 0.5f);
+		// To its last sample the ghost never turns back.
+		for (int i = 0; i < 180; i++)
+		{
+			float was = rival.position.z;
+			Run("frames 1");
+			Assert.True(rival.position.z >= was);
+		}
+		seen += RideAt(4, 30);
 		Assert.Contains("| 2ND |", seen);
 		Assert.Contains("FINISHED", seen);
 		Run("wait 3");
