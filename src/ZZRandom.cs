@@ -16,7 +16,7 @@ public class ZZRandom
 	public ZZRandom(int seed)
 	{
 		this.randomList = new List<float>();
-		// Seeds the shared Unity generator only while the list is filled, then puts back where it
+		// Seeds the shared Unity generator only while the list is filled, then puts it back where it
 		// stood, so other random calls do not follow this seed.
 		UnityEngine.Random.State state = UnityEngine.Random.state;
 		UnityEngine.Random.seed = seed;
