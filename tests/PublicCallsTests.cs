@@ -389,13 +389,16 @@ public class PublicCallsTests : GameTest
 
 		// Faded in on a camera with no LUT assigned, the new one is the main one from the start.
 		post.ColorCorrection_LUT = null;
-		Texture2D lut = new Texture2D(1024, 32);
-		post.ChangeLUTTexture(lut, 0.8f, 0.5f);
+		Texture2D first = new Texture2D(512, 32);
+		post.ChangeLUTTexture(first, 0.6f, 0.5f);
 		Run("wait 0.25");
 		Assert.True(post.material.IsKeywordEnabled("ZZ_COLOR_CORRECTION"));
-		Assert.Same(lut, post.material.GetTexture("_ColorCorrection_LUT"));
-		Assert.InRange(post.material.GetFloat("_ColorCorrection_Contribution"), 0.3f, 0.5f);
+		Assert.Same(first, post.material.GetTexture("_ColorCorrection_LUT"));
+		Assert.InRange(post.material.GetFloat("_ColorCorrection_Contribution"), 0.2f, 0.4f);
 		Run("wait 0.5");
+
+		// With no duration the LUT is swapped at once.
+		Texture2D lut = new Texture2D(1024, 32);
 		post.ChangeLUTTexture(lut, 0.8f, 0);
 		Run("frames 1");
 		Assert.Same(lut, post.material.GetTexture("_ColorCorrection_LUT"));
