@@ -69,7 +69,7 @@ public class CameraLogic : MonoBehaviour
 			return;
 		}
 		// Only non-negative shifts are used, and the camera is pushed the opposite way.
-		this.shiftingDir = (float)(-(float)dir);
+		this.shiftingDir = -dir;
 		this.shiftingTime = Time.time;
 	}
 
@@ -122,7 +122,7 @@ public class CameraLogic : MonoBehaviour
 		this.origiRot = this.tr.rotation;
 	}
 
-	private void Update2()
+	private void UpdateRadialBlur()
 	{
 		if (this.type == CameraLogic.eType.weapon)
 		{
@@ -154,7 +154,7 @@ public class CameraLogic : MonoBehaviour
 
 	private void Update()
 	{
-		this.Update2();
+		this.UpdateRadialBlur();
 		if (this.type == CameraLogic.eType.weapon)
 		{
 			return;
@@ -218,8 +218,7 @@ public class CameraLogic : MonoBehaviour
 		}
 		if (this.type == CameraLogic.eType.follow_gameover)
 		{
-			float num = 5f;
-			this.posNeed.x = Mathf.Clamp(this.posNeed.x, -num, num);
+			this.posNeed.x = Mathf.Clamp(this.posNeed.x, -5f, 5f);
 		}
 		this.posNeed.y = Mathf.Max(this.posNeed.y, 0.15f);
 		this.MoveToPos((this.type != CameraLogic.eType.follow_gameover) ? (3f + this.speed * 0.05f) : 1f);
@@ -237,39 +236,39 @@ public class CameraLogic : MonoBehaviour
 	private void MoveToPos(float speed)
 	{
 		// These gains grow over 0.8 s after beastChangeTime, which softens the mode change.
-		float num = 1.5f + Mathf.Min(Time.time - this.beastChangeTime, 0.8f);
-		float num2 = 0.2f + Mathf.Min(Time.time - this.beastChangeTime, 0.8f);
-		float num3 = 0.7f + Mathf.Min((Time.time - this.beastChangeTime) * 0.5f, 0.3f);
+		float gainX = 1.5f + Mathf.Min(Time.time - this.beastChangeTime, 0.8f);
+		float gainY = 0.2f + Mathf.Min(Time.time - this.beastChangeTime, 0.8f);
+		float gainZ = 0.7f + Mathf.Min((Time.time - this.beastChangeTime) * 0.5f, 0.3f);
 		this.timeFixedChangedToFollow += Time.deltaTime;
 		// Ramps from 0 to 1 over two seconds after ResetFixed.
-		float num4 = Mathf.Clamp01(this.timeFixedChangedToFollow * 0.5f);
-		this.pos.x += (this.posNeed.x - this.pos.x) * Time.deltaTime * num4 * speed * num;
-		this.pos.y += (this.posNeed.y - this.pos.y) * Time.deltaTime * num4 * speed * num2;
-		this.pos.z += (this.posNeed.z - this.pos.z) * Time.deltaTime * num4 * speed * Mathf.Lerp(7f, 1.6f, this.vhcSlowDown) * num3;
+		float followBlend = Mathf.Clamp01(this.timeFixedChangedToFollow * 0.5f);
+		this.pos.x += (this.posNeed.x - this.pos.x) * Time.deltaTime * followBlend * speed * gainX;
+		this.pos.y += (this.posNeed.y - this.pos.y) * Time.deltaTime * followBlend * speed * gainY;
+		this.pos.z += (this.posNeed.z - this.pos.z) * Time.deltaTime * followBlend * speed * Mathf.Lerp(7f, 1.6f, this.vhcSlowDown) * gainZ;
 	}
 
 	private void UpdateRotation()
 	{
-		Vector3 vector = Vector3.zero;
+		Vector3 targetAngles = Vector3.zero;
 		if (this.type == CameraLogic.eType.follow_gameover)
 		{
-			vector = Quaternion.LookRotation(BikeController.Instance.transform.position - this.posNeed).eulerAngles;
-			vector.z = this.vhcCamZGameOver;
+			targetAngles = Quaternion.LookRotation(BikeController.Instance.transform.position - this.posNeed).eulerAngles;
+			targetAngles.z = this.vhcCamZGameOver;
 		}
 		else if (this.type == CameraLogic.eType.fix || this.type == CameraLogic.eType.follow_fix)
 		{
-			vector = this.fixedAngle;
+			targetAngles = this.fixedAngle;
 		}
 		else if (this.type == CameraLogic.eType.fix_followlook)
 		{
-			vector = Quaternion.LookRotation(this.tPos - this.fixedPos).eulerAngles;
+			targetAngles = Quaternion.LookRotation(this.tPos - this.fixedPos).eulerAngles;
 		}
 		else
 		{
 			// The tilt blends from the stopped angle to the moving one between speed 0 and 40.
-			vector = Vector3.Lerp(this.vhcCamAngleWhenStopped, this.vhcCamAngle, Mathf.Clamp01(this.speed / 40f));
+			targetAngles = Vector3.Lerp(this.vhcCamAngleWhenStopped, this.vhcCamAngle, Mathf.Clamp01(this.speed / 40f));
 		}
-		this.angles = Quaternion.Slerp(Quaternion.Euler(this.angles), Quaternion.Euler(vector), Time.deltaTime * 2f).eulerAngles;
+		this.angles = Quaternion.Slerp(Quaternion.Euler(this.angles), Quaternion.Euler(targetAngles), Time.deltaTime * 2f).eulerAngles;
 		this.tr.eulerAngles = this.angles;
 	}
 
