@@ -87,21 +87,21 @@ public class Benchmark : MonoBehaviour
 		if (this.time >= 5f)
 		{
 			// Scales the frame count to exactly five seconds, e.g. 700 frames in 5.2 s gives 673.
-			this.score = (int)((float)this.score * (5f / this.time));
+			this.score = (int)(this.score * (5f / this.time));
 			if (!SystemInfo.supportsShadows)
 			{
-				this.score = (int)((float)this.score * 0.5f);
+				this.score = (int)(this.score * 0.5f);
 			}
 			if (!SystemInfo.supportsRenderTextures)
 			{
-				this.score = (int)((float)this.score * 0.5f);
+				this.score = (int)(this.score * 0.5f);
 			}
 			if (PluginManager.analytics != null)
 			{
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
-				dictionary.Add("model", SystemInfo.deviceModel);
-				dictionary.Add("score", this.score.ToString());
-				PluginManager.analytics.TrackEvent(eEvent.userProperty, dictionary, false);
+				Dictionary<string, string> parameters = new Dictionary<string, string>();
+				parameters.Add("model", SystemInfo.deviceModel);
+				parameters.Add("score", this.score.ToString());
+				PluginManager.analytics.TrackEvent(eEvent.userProperty, parameters, false);
 			}
 			PlayerPrefs.SetInt("BenchmarkScore", this.score);
 			Debug.Log("Score: " + this.score.ToString());
