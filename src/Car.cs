@@ -281,10 +281,10 @@ public class Car : MonoBehaviour {
                     CreateArrow();
                 }
                 // Mission ranges are in total distance, so PlusDistance is added to the local z.
-                bool b = (_transform.position.z + BikeController.Instance.PlusDistance > range.x && _transform.position.z + BikeController.Instance.PlusDistance < range.y);
-                if (Arrow.gameObject.activeSelf != b)
+                bool inRange = (_transform.position.z + BikeController.Instance.PlusDistance > range.x && _transform.position.z + BikeController.Instance.PlusDistance < range.y);
+                if (Arrow.gameObject.activeSelf != inRange)
                 {
-                    Arrow.gameObject.SetActive(b);
+                    Arrow.gameObject.SetActive(inRange);
                 }
             }
         }
