@@ -105,7 +105,7 @@ public class BarrierGenerator : MonoBehaviour
 		return barrierpool.Spawn ();
 	}
 
-	void DeSpawn(GameObject car){
-		barrierpool.DeSpawn(car);
+	void DeSpawn(GameObject barrier){
+		barrierpool.DeSpawn(barrier);
 	}
 }
