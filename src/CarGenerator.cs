@@ -80,7 +80,7 @@ public class CarGenerator : MonoBehaviour
         {
             // Multiplayer uses a fixed gap, independent of local bike state.
             if (User.GameMode == eGameMode.Multiplayer)
-                return 75;
+                return GameLogic.MULTIPLAYER_MIN_TRAFFIC_DISTANCE;
 
             // Reaches 0.5 at distanceToDoubleTraffic (7000) ridden and keeps growing; the clamps
             // below cap how much it shrinks the gap.
@@ -118,7 +118,7 @@ public class CarGenerator : MonoBehaviour
         get
         {
             if (User.GameMode == eGameMode.Multiplayer)
-                return 200;
+                return GameLogic.MULTIPLAYER_MAX_TRAFFIC_DISTANCE;
 
             float multiplier = BikeController.Instance.GetDistance() / distanceToDoubleTraffic * 0.5f;
             if ((Backward && GameLogic.Instance.isTrafficJamBackward) || (!Backward && GameLogic.Instance.isTrafficJam))
@@ -173,12 +173,12 @@ public class CarGenerator : MonoBehaviour
             lastDistance = GameLogic.Instance.zzRandom.Range(MinD, MaxD) + 75;
             float p = 0;
             carDummies = new List<CarDummy>();
-            while (p < 5000)
+            while (p < GameLogic.MULTIPLAYER_FINNISH_LINE)
             {
                 p += lastDistance;
                 CarDummy dummy = new CarDummy();
                 dummy.pos = p;
-                dummy.speed = GameLogic.Instance.zzRandom.Range(28f, 30f);
+                dummy.speed = GameLogic.Instance.zzRandom.Range(GameLogic.MULTIPLAYER_MIN_TRAFFIC_SPEED, GameLogic.MULTIPLAYER_MAX_TRAFFIC_SPEED);
                 carDummies.Add(dummy);
                 lastDistance = GameLogic.Instance.zzRandom.Range(MinD, MaxD);
             }
@@ -255,8 +255,7 @@ public class CarGenerator : MonoBehaviour
 
     void SpawnNewCarMultiplayer(CarDummy carDummy)
     {
-        float lastCarZ = 0;
-        lastCarZ = carDummy.pos;
+        float lastCarZ = carDummy.pos;
 
         lastCar = Spawn();
         if (lastCar == null)
