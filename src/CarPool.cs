@@ -36,7 +36,7 @@ public class CarPool : MonoBehaviour
 
 		if (car == null)
 		{
-			car = (Car)Instantiate(prefabs[index]);
+			car = Instantiate(prefabs[index]);
 			car.transform.parent = transform;
 			instances[index].Add(car);
 		}
