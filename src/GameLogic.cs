@@ -130,7 +130,7 @@ public class GameLogic : MonoBehaviour
 			if ( isTrafficJam )
 				nextTrafficJamTime = UnityEngine.Random.Range(10.0f, 15.0f);
 			else
-				nextTrafficJamTime = UnityEngine.Random.Range(15.0f, MULTIPLAYER_MAX_TRAFFIC_SPEED);
+				nextTrafficJamTime = UnityEngine.Random.Range(15.0f, 30.0f);
 		}
 
 		nextTrafficJamTimeBackward -= Time.deltaTime;
@@ -218,7 +218,7 @@ public class GameLogic : MonoBehaviour
 
 		// First jam timers are drawn at start, so a run begins with no jam for at least 15 s ahead
 		// and 25 s behind.
-		nextTrafficJamTime = UnityEngine.Random.Range(15.0f, MULTIPLAYER_MAX_TRAFFIC_SPEED);
+		nextTrafficJamTime = UnityEngine.Random.Range(15.0f, 30.0f);
 		nextTrafficJamTimeBackward = UnityEngine.Random.Range(25.0f, 50.0f);
 
 		MissionSystem.OnEvent(MissionSystem.Mission.eType.reachPoliceLevel, policeLevel+1, false);
