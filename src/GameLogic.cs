@@ -240,7 +240,7 @@ public class GameLogic : MonoBehaviour
 			ghost.transform.parent = transform;
 			ghost.SetGhostData(MultiplayerVersusGUI.selectedGhostData);
 
-			var line = (GameObject)Instantiate(Resources.Load<GameObject>("MultiplayerFinishLine"));
+			var line = Instantiate(Resources.Load<GameObject>("MultiplayerFinishLine"));
 			// The finish line sits at MULTIPLAYER_FINNISH_LINE along z, the same distance used for
 			// progress fractions.
 			line.transform.position = new Vector3(0.0f, 0.0f, MULTIPLAYER_FINNISH_LINE);
@@ -292,8 +292,6 @@ public class GameLogic : MonoBehaviour
 		// list size.
 		var average = PlayerPrefs.GetFloat("MULTIPLAYER_AVERAGE_" + seed);
 		int index = 0;
-
-		index = 0;
 		for ( ; index < ghostDatas.Count; ++index )
 		{
 			if (average > ghostDatas[index].finishTime)
@@ -379,11 +377,11 @@ public class GameLogic : MonoBehaviour
 			GUI2D.Instance.GetHUD().UpdateScores((int)score, 
 			                                     (int) c_distance, 
 			                                     (int)comboScore,
-			                                     (int)comboMult,
+			                                     comboMult,
 			                                     multiplier,
-			                                     (float)comboTimer / comboTime,
-			                                     (float)wheelyTime,
-			                                     (float)reverseLineTime,
+			                                     comboTimer / comboTime,
+			                                     wheelyTime,
+			                                     reverseLineTime,
 			                                     User.GameMode == eGameMode.Police);
 
 		// Updated last because the score, the driveDistance event and the mission params above all
@@ -530,7 +528,7 @@ public class GameLogic : MonoBehaviour
 		// Values are bucketed for analytics: distance in thousands, cash in hundreds, score in
 		// ten-thousands.
 		analPars.Add("Distance", ((int)distance / 1000).ToString());
-		analPars.Add("Cash", ((int)(cash / 100) * 100).ToString());
+		analPars.Add("Cash", (cash / 100 * 100).ToString());
 		analPars.Add("Score", ((int)score / 10000 * 10000).ToString());
 		PluginManager.analytics.TrackEvent(eEvent.Die, analPars);
 
@@ -539,7 +537,7 @@ public class GameLogic : MonoBehaviour
 		{
 			analPars = new Dictionary<string, string>();
 			analPars.Add("Distance", ((int)distance / 1000).ToString());
-			analPars.Add("Cash", ((int)(cash / 100) * 100).ToString());
+			analPars.Add("Cash", (cash / 100 * 100).ToString());
 			analPars.Add("Score", ((int)score / 10000 * 10000).ToString());
 			analPars.Add("HitObject", hitObjectName);
 			PluginManager.analytics.TrackEvent(eEvent.DiePoliceChase, analPars);
