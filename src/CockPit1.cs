@@ -25,7 +25,7 @@ public class CockPit1 : ICockPit
 		{
 			// The needle turns down from the start angle, e.g. 60 of 120 km/h gives 320 − 140 =
 			// 180.
-			this.kmhPin.transform.localEulerAngles = new Vector3(0f, 0f, this.startKmhAngle - this.maxKmhTurn * ((float)Util.GetConvertedSpeed(speed) / this.maxKmh));
+			this.kmhPin.transform.localEulerAngles = new Vector3(0f, 0f, this.startKmhAngle - this.maxKmhTurn * (Util.GetConvertedSpeed(speed) / this.maxKmh));
 		}
 		if (this.rpmPin != null)
 		{

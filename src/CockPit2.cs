@@ -20,7 +20,7 @@ public class CockPit2 : ICockPit
 		this.speed = (int)speed;
 		this.gear = gear;
 		// Maps RPM 0..1 to up to gearRow − 1 lit bars, e.g. 0.5 with 20 rows gives 10.
-		this.rpm = Mathf.Min(this.gearRow - 1, (int)(RPM * (float)this.gearRow));
+		this.rpm = Mathf.Min(this.gearRow - 1, (int)(RPM * this.gearRow));
 		if (this.speed != this.lastSpeed)
 		{
 			this.mph_txt.text = Util.GetConvertedSpeed(this.speed) + string.Empty;
@@ -33,13 +33,13 @@ public class CockPit2 : ICockPit
 		{
 			// Builds a string of '1' characters, one per bar; a long holds at most 18, so gearRow
 			// should stay at or below 19.
-			long num = 0L;
+			long bars = 0L;
 			for (int i = 0; i < this.rpm; i++)
 			{
-				num *= 10L;
-				num += 1L;
+				bars *= 10L;
+				bars += 1L;
 			}
-			this.RPM_txt.text = num.ToString();
+			this.RPM_txt.text = bars.ToString();
 		}
 		// Text is rewritten only when a value changes, which avoids a mesh rebuild every frame.
 		this.lastGear = this.gear;
