@@ -15,7 +15,7 @@ public class CockPit5 : ICockPit
 	private int lastSpeed;
 	private int lastGear;
 	private int lastRpm;
-	private float last;
+	private float smoothedRpm;
 	public float maxAngle = -220f;
 
 	public override void UpdateCock(float RPM, float speed, int gear)
@@ -36,23 +36,23 @@ public class CockPit5 : ICockPit
 		}
 		if (this.rpm != this.lastRpm)
 		{
-			long num = 0L;
+			long bars = 0L;
 			for (int i = 0; i < this.rpm; i++)
 			{
-				num *= 10L;
-				num += 1L;
+				bars *= 10L;
+				bars += 1L;
 			}
 			if (this.RPM_txt != null)
 			{
-				this.RPM_txt.text = num.ToString();
+				this.RPM_txt.text = bars.ToString();
 			}
 		}
 		this.lastGear = this.gear;
 		this.lastRpm = this.rpm;
 		this.lastSpeed = this.speed;
-		this.last += (RPM - this.last) * Time.deltaTime * 10f;
+		this.smoothedRpm += (RPM - this.smoothedRpm) * Time.deltaTime * 10f;
 		// The needle is smoothed and clamped, e.g. at full RPM it stands at startAngle − 220.
-		this.rotate.localEulerAngles = new Vector3(0f, 0f, this.startAngle + Mathf.Clamp01(this.last) * this.maxAngle);
+		this.rotate.localEulerAngles = new Vector3(0f, 0f, this.startAngle + Mathf.Clamp01(this.smoothedRpm) * this.maxAngle);
 	}
 
 	public override void SetWheel(float rot)
