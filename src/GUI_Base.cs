@@ -24,7 +24,7 @@ public class GUI_Base : MonoBehaviour
     private float bottomTo;
     
     private float middleFrom;
-    private float middleFrom2;
+    private float middleOutTo;
     private float middleTo;
 
     public Transform     btnInputEater;
@@ -88,7 +88,7 @@ public class GUI_Base : MonoBehaviour
             // The middle part slides in from 2000 units to the right of its rest x and leaves to
             // the same place.
             middleFrom   = middlePos.x + 2000;
-            middleFrom2   = middlePos.x + 2000;
+            middleOutTo   = middlePos.x + 2000;
             middleTo    = middlePos.x;
         }
         
@@ -254,7 +254,7 @@ public class GUI_Base : MonoBehaviour
             
             if (animComponentMiddle != null)
             {
-                middlePos.x          = Util.Sinerp(middleTo, middleFrom2, Mathf.Clamp01(t));
+                middlePos.x          = Util.Sinerp(middleTo, middleOutTo, Mathf.Clamp01(t));
                 animComponentMiddle.localPosition   = middlePos;
             }
             
