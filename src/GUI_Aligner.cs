@@ -25,27 +25,27 @@ public class GUI_Aligner : MonoBehaviour
         // Relative align wins over both side flags. The left flag wins over the right.
         if (isRelativeAlign)
         {
-            var pos2 = startPosition;
+            var pos = startPosition;
             float ratio = Game.GetScreenAspectScale();
             // Scaling is capped at 2x on wide screens.
             ratio = Mathf.Min(ratio, 2.0f);
-            pos2.x *= ratio;
-            transform.localPosition = pos2;
+            pos.x *= ratio;
+            transform.localPosition = pos;
         }
         else if (isSideAlign_left)
         {
-            var pos2 = startPosition;
+            var pos = startPosition;
             float half = Game.GetScreenWidth() / 2.0f;
             // Example: start x -600 and half width 800 give -800 + 67 = -733.
-            pos2.x = -half + (pos2.x + 667.0f);
-            transform.localPosition = pos2;
+            pos.x = -half + (pos.x + 667.0f);
+            transform.localPosition = pos;
         }
         else if (isSideAlign_right)
         {
-            var pos2 = startPosition;
+            var pos = startPosition;
             float half = Game.GetScreenWidth() / 2.0f;
-            pos2.x = half - (667.0f - pos2.x);
-            transform.localPosition = pos2;
+            pos.x = half - (667.0f - pos.x);
+            transform.localPosition = pos;
         }
     }
 }

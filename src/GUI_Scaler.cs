@@ -19,10 +19,10 @@ public class GUI_Scaler : MonoBehaviour
 
     public void OnGUILayoutChanged()
     {
-        var scale2 = startScale;
+        var scale = startScale;
         float ratio = Game.GetScreenAspectScale();
         ratio = Mathf.Min(ratio, 2.0f);
-        scale2.x *= ratio;
-        transform.localScale = scale2;
+        scale.x *= ratio;
+        transform.localScale = scale;
     }
 }
