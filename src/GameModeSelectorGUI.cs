@@ -66,14 +66,14 @@ public class GameModeSelectorGUI : GUI_Base
 			User.GameMode = eGameMode.Normal;
 		}
 		goFuel.SetActive(!User.HasPremiumIAP);
-		bool flag = User.MissionLevel >= 5;
-		bool flag2 = User.MissionLevel >= 7;
-		go_TwoWay_locked.SetActive(!flag);
-		go_Police_locked.SetActive(!flag2);
+		bool twoWayUnlocked = User.MissionLevel >= 5;
+		bool policeUnlocked = User.MissionLevel >= 7;
+		go_TwoWay_locked.SetActive(!twoWayUnlocked);
+		go_Police_locked.SetActive(!policeUnlocked);
 		// Disabling the collider as well as showing the lock keeps a locked mode from being
 		// tapped.
-		btn_twoWay.GetComponent<BoxCollider2D>().enabled = flag;
-		btn_police.GetComponent<BoxCollider2D>().enabled = flag2;
+		btn_twoWay.GetComponent<BoxCollider2D>().enabled = twoWayUnlocked;
+		btn_police.GetComponent<BoxCollider2D>().enabled = policeUnlocked;
 		// The labels show the first level that unlocks a mode: the checks above use >= 5 and >= 7,
 		// so the shown numbers are 6 and 7+1=8 only if MissionLevel counts from zero. Keep them in
 		// step with those thresholds.
@@ -159,11 +159,11 @@ public class GameModeSelectorGUI : GUI_Base
 	private void RefreshEnergy()
 	{
 		int lives = User.Lives;
-		int maxLives = 6;
+		int maxLives = User.MAX_LIVES;
 		// Fill fraction, e.g. 3 lives of 6 gives 0.5 for both the bar and the texture scale.
-		float num = (float)lives / (float)maxLives;
-		pbFuel.SetProgress(num);
-		rendFuel.material.mainTextureScale = new Vector2(num, 1f);
+		float fill = (float)lives / maxLives;
+		pbFuel.SetProgress(fill);
+		rendFuel.material.mainTextureScale = new Vector2(fill, 1f);
 		// A countdown only makes sense while below the cap; at 6 lives the localized full text is
 		// shown.
 		if (lives < maxLives)
@@ -265,7 +265,7 @@ public class GameModeSelectorGUI : GUI_Base
 			return false;
 		}
 		MissionSystem.Level actualLevel = MissionSystem.GetActualLevel();
-		bool flag = false;
+		bool hasUnfinishedOpposingLaneMission = false;
 		for (int i = 0; i < actualLevel.missions.Count; i++)
 		{
 			// Only missions that are opposing-lane-only or of type oppositeLaneTime matter; any
@@ -276,11 +276,11 @@ public class GameModeSelectorGUI : GUI_Base
 			}
 			if (!MissionSystem.IsMissionFinished(i))
 			{
-				flag = true;
+				hasUnfinishedOpposingLaneMission = true;
 				break;
 			}
 		}
-		if (flag)
+		if (hasUnfinishedOpposingLaneMission)
 		{
 			// Only the 1st, 4th, 7th… time an unfinished opposing-lane mission is found shows the
 			// suggestion dialog; on the other calls this returns false so play starts at once. The
@@ -292,7 +292,7 @@ public class GameModeSelectorGUI : GUI_Base
 			StartCoroutine(GUI2D.Instance.ShowGameModeGUI(OnButtonNo, OnButtonYes));
 			Debug.Log("showwwww");
 		}
-		return flag;
+		return hasUnfinishedOpposingLaneMission;
 	}
 
 	private void OnButtonYes()
