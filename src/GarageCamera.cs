@@ -11,8 +11,8 @@ public class GarageCamera : MonoBehaviour {
     private Quaternion sourceRot;
     private Quaternion targetRot;
 
-    private Quaternion sourceRot2;
-    private Quaternion targetRot2;
+    private Quaternion sourceCamRot;
+    private Quaternion targetCamRot;
     private bool isFreeCam = true;
     private bool isDown = false;
     private Vector3 dragStart;
@@ -34,7 +34,7 @@ public class GarageCamera : MonoBehaviour {
 
     bool stopRot = true;
 
-    public void SetFreeCam(bool free, Vector4 vector, Vector3 childCamRot)
+    public void SetFreeCam(bool free, Vector4 rigPose, Vector3 childCamRot)
     {
         // Asking for free mode while already free changes nothing, so Init's call only reaches
         // this return.
@@ -49,15 +49,15 @@ public class GarageCamera : MonoBehaviour {
         
         // A zero vector keeps the current angles. Otherwise xyz are the rig angles and w is the
         // target position.
-        if (vector != Vector4.zero)
+        if (rigPose != Vector4.zero)
         {
-            targetPos = vector.w;
+            targetPos = rigPose.w;
 
             sourceRot = transform.rotation;
-            sourceRot2 = cam.transform.localRotation;
+            sourceCamRot = cam.transform.localRotation;
 
-            targetRot = Quaternion.Euler(vector.x, free ? lastYrotate : vector.y, vector.z);
-            targetRot2 = Quaternion.Euler(childCamRot.x, childCamRot.y, childCamRot.z);
+            targetRot = Quaternion.Euler(rigPose.x, free ? lastYrotate : rigPose.y, rigPose.z);
+            targetCamRot = Quaternion.Euler(childCamRot.x, childCamRot.y, childCamRot.z);
 
             rotPercent = 0;
         }
@@ -110,7 +110,7 @@ public class GarageCamera : MonoBehaviour {
             // Sine easing: rotPercent grows 1.3 per second, so the move takes about 0.76 s. At 0.5
             // the eased value is 0.707.
             transform.rotation = Quaternion.Slerp(sourceRot, targetRot, Mathf.Sin(rotPercent * Mathf.PI * 0.5f));
-            cam.transform.localRotation = Quaternion.Slerp(sourceRot2, targetRot2, Mathf.Sin(rotPercent * Mathf.PI * 0.5f));
+            cam.transform.localRotation = Quaternion.Slerp(sourceCamRot, targetCamRot, Mathf.Sin(rotPercent * Mathf.PI * 0.5f));
 
             // The rotation snaps to the exact targets, because the ease is cut off just short of
             // 1.
@@ -119,7 +119,7 @@ public class GarageCamera : MonoBehaviour {
                 stopRot = true;
 
                 transform.rotation = targetRot;
-                cam.transform.localRotation = targetRot2;
+                cam.transform.localRotation = targetCamRot;
             }
                
         }
