@@ -192,7 +192,7 @@ public class GarageGUI : GUI_Base
 	{
 		eBike bike = (eBike)_selectedBikeIdx;
 		int level = User.GetBikeLevel(bike, upgrade);
-		if (!User.IsBikeOwned(bike) || level >= 4)
+		if (!User.IsBikeOwned(bike) || level >= User.MAX_UPGRADE_LEVEL)
 			return;
 		GUI2D.Instance.PlayFX_YellowButtonShine(button);
 		if (User.SpendCash(User.GetUpgradePrice(bike, level + 1)))
