@@ -114,12 +114,12 @@ public class GhostData
 
         for (int i = 0; i < datas.Count; i++)
         {
-            string a = datas[i];
+            string header = datas[i];
             GhostData gd = new GhostData();
 
             // Header fields split on '_': bike, speed, handling, brake, effective speed, seed,
             // finish time. A field count below seven throws.
-            string[] vals = a.Split(new char[] { '_' });
+            string[] vals = header.Split(new char[] { '_' });
 
             gd.bike = (eBike)int.Parse(vals[0]);
             gd.upg_speed = int.Parse(vals[1]);
@@ -137,14 +137,14 @@ public class GhostData
         // throws.
         for (int i = 0; i < bps.Count; i++)
         {
-            string a = bps[i];
+            string positions = bps[i];
             ghostDatas[i].bps = new List<BikePosition>();
 
-            string[] _tmp = a.Split(new char[] { ';' });
+            string[] entries = positions.Split(new char[] { ';' });
             string[] vals;
-            foreach (string b in _tmp)
+            foreach (string entry in entries)
             {
-                vals = b.Split(new char[] { '#' });
+                vals = entry.Split(new char[] { '#' });
                 Vector2 pos = new Vector2();
 
                 pos.x = float.Parse(vals[0]);
@@ -223,7 +223,6 @@ public class GhostData
         string file = GhostData.file + ghostDatas[0].randomSeed + ".txt";
 
 
-        StreamWriter sw = null;
         // The file is deleted first because SaveAppend only appends; without this the ghosts would
         // be duplicated.
         File.Delete(file);
@@ -259,7 +258,7 @@ public class GhostData
                 ghostsForSeed.Add(ghostDatas[i]);
         }
 
-        if (ghostsForSeed.Count <= 50) return;
+        if (ghostsForSeed.Count <= GameLogic.MULTIPLAYER_MAX_GHOSTS_PER_SEED) return;
 
         ghostDatas.RemoveAll(gd => ghostsForSeed.Contains(gd));
         // Sorts slowest first. The comparer never returns 0, so ties keep no fixed order.
@@ -280,9 +279,9 @@ public class GhostData
             }
         }
 
-        int _num = 25;
-        int _beginIndex = Mathf.Max(0, _indexOfAverage - _num);
-        int _endIndex = Mathf.Min(ghostsForSeed.Count, _indexOfAverage + _num);
+        int _ghostsPerSide = 25;
+        int _beginIndex = Mathf.Max(0, _indexOfAverage - _ghostsPerSide);
+        int _endIndex = Mathf.Min(ghostsForSeed.Count, _indexOfAverage + _ghostsPerSide);
 
         for (int i = 0; i < _beginIndex; i++)
         {
