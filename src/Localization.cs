@@ -51,92 +51,91 @@ public class Localization : MonoBehaviour
   /// </summary>
   private void SetAutomatic()
   {
-    int n = 0;
-    n = PlayerPrefs.GetInt("Lang", -1);
+    int languageId = PlayerPrefs.GetInt("Lang", -1);
 
     // -1 means no language has been saved yet.
-    if (n == -1)
+    if (languageId == -1)
     {
       switch (Application.systemLanguage)
       {
         case SystemLanguage.English:
-          n = 0;
+          languageId = 0;
           break;
 
         case SystemLanguage.French:
-          n = 1;
+          languageId = 1;
           break;
 
         case SystemLanguage.Italian:
-          n = 2;
+          languageId = 2;
           break;
 
         case SystemLanguage.German:
-          n = 3;
+          languageId = 3;
           break;
 
         case SystemLanguage.Spanish:
-          n = 4;
+          languageId = 4;
           break;
 
         case SystemLanguage.Portuguese:
-          n = 5;
+          languageId = 5;
           break;
 
         case SystemLanguage.Russian:
-          n = 6;
+          languageId = 6;
           break;
 
         case SystemLanguage.Korean:
-          n = 7;
+          languageId = 7;
           break;
 
         case SystemLanguage.Chinese:
-          n = 8;
+          languageId = 8;
           break;
 
         case SystemLanguage.Japanese:
-          n = 9;
+          languageId = 9;
           break;
 
         case SystemLanguage.Hungarian:
-          n = 10;
+          languageId = 10;
           break;
 
         case SystemLanguage.Indonesian:
-          n = 11;
+          languageId = 11;
           break;
 
         case SystemLanguage.Turkish:
-          n = 12;
+          languageId = 12;
           break;
 
         case SystemLanguage.Thai:
-          n = 13;
+          languageId = 13;
           break;
 
         // Any device language not listed falls back to 0, the same value as English.
         default:
-          n = 0;
+          languageId = 0;
           break;
       }
     }
 
-    Debug.Log("Lang = " + ((Language.eLanguage)n).ToString());
+    Debug.Log("Lang = " + ((Language.eLanguage)languageId).ToString());
 
     // An entry must exist in languages for this id. If that entry is disabled, the next enabled
     // language is used instead.
-    Language langTmp = GetLanguage((Language.eLanguage)n);
+    Language langTmp = GetLanguage((Language.eLanguage)languageId);
     if (langTmp.Enabled == false)
     {
       // Set to -1 so the first increment in ChangeNextLanguage checks 0, English, first.
       currentLanguageId = (Language.eLanguage)(-1);
       ChangeNextLanguage();
-      n = (int)currentLanguageId;
+      languageId = (int)currentLanguageId;
     }
-    PlayerPrefs.SetInt("Lang", n);
+    PlayerPrefs.SetInt("Lang", languageId);
 
-    SetLanguage((Language.eLanguage)n);
+    SetLanguage((Language.eLanguage)languageId);
     defaultLanguage = this.GetLanguage(this.defaultLanguageId);
     this.defaultLanguage.Init();
   }
