@@ -68,11 +68,11 @@ public class MissionElement : MonoBehaviour
         if (this == null || this.gameObject == null)
             return;
 
-        Animation a = this.GetComponent<Animation>();
-        if (a == null)
+        Animation animation = this.GetComponent<Animation>();
+        if (animation == null)
             return;
 
-        a.Play();
+        animation.Play();
 
         SoundManager.Instance.Play2D(SoundManager.eSoundClip2D.GUI_Menu_Mission_Complete_01, 1);
     }
