@@ -23,8 +23,8 @@ public class MissionLevelInfo : MonoBehaviour
 
         string cashText = string.Empty;
         cashText += "$" + Util.FormatCash(MissionSystem.GetLevel(MissionSystem.levelBeforeMatch).cashReward);
-        BikeData b = User.GetBikeUnlockedOnLevel(MissionSystem.levelBeforeMatch);
-        if (b != null)
+        BikeData unlockedBike = User.GetBikeUnlockedOnLevel(MissionSystem.levelBeforeMatch);
+        if (unlockedBike != null)
         {
             cashText += "\n" + Localization.Localize("MISSIONLEVEL_new_bike");
         }
@@ -41,8 +41,8 @@ public class MissionLevelInfo : MonoBehaviour
 
         string cashText = string.Empty;
         cashText += "$" + Util.FormatCash(MissionSystem.GetActualLevel().cashReward);
-        BikeData b = User.GetBikeUnlockedOnLevel(User.MissionLevel);
-        if (b != null)
+        BikeData unlockedBike = User.GetBikeUnlockedOnLevel(User.MissionLevel);
+        if (unlockedBike != null)
         {
             cashText += "\n" + Localization.Localize("MISSIONLEVEL_new_bike");
         }
