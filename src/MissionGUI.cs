@@ -73,9 +73,9 @@ public class MissionGUI : GUI_Base
     /// </summary>
     public void Init()
     {
-        Vector3 posTemp2 = goBottom.localPosition;
-        posTemp2.y = -10000;
-        goBottom.localPosition = posTemp2;
+        Vector3 bottomPos = goBottom.localPosition;
+        bottomPos.y = -10000;
+        goBottom.localPosition = bottomPos;
 
         if (needAnim)
         {
@@ -210,15 +210,15 @@ public class MissionGUI : GUI_Base
         GUI2D.Instance.StartCoroutine(AnimateBottom());
 
         levelInfo.SetToAfterMatch();
-        MissionSystem.Level lvl2 = MissionSystem.GetActualLevel();
+        MissionSystem.Level actualLevel = MissionSystem.GetActualLevel();
         for (int i = 0; i < missions.Length; i++)
         {
-            if (i < lvl2.missions.Count)
+            if (i < actualLevel.missions.Count)
             {
                 missions[i].gameObject.SetActive(true);
                 // Passing false for isCompletedNow stops the completion effect from replaying on
                 // this final refresh.
-                missions[i].SetToAfterMatch(lvl2.missions[i], MissionSystem.missionParams[i], MissionSystem.IsMissionFinished(i), false);
+                missions[i].SetToAfterMatch(actualLevel.missions[i], MissionSystem.missionParams[i], MissionSystem.IsMissionFinished(i), false);
             }
             else
             {
@@ -263,9 +263,9 @@ public class MissionGUI : GUI_Base
         {
             if (MissionSystem.SkipMission(idx))
             {
-                Dictionary<string, string> val = new Dictionary<string, string>();
-                val.Add("Level_Idx", User.MissionLevel.ToString() + "_" + idx.ToString());
-                PluginManager.analytics.TrackEvent(eEvent.SkipMission, val);
+                Dictionary<string, string> eventParams = new Dictionary<string, string>();
+                eventParams.Add("Level_Idx", User.MissionLevel.ToString() + "_" + idx.ToString());
+                PluginManager.analytics.TrackEvent(eEvent.SkipMission, eventParams);
                 // With no HUD (opened outside a race), the skip result is applied here through
                 // OnMatchFinished.
                 if (GUI2D.Instance.GetHUD() == null)
