@@ -31,11 +31,11 @@ public class MissionLevelUpGUI : GUI_Base
     {
         // User.MissionLevel has already been incremented here, so the reward comes from the
         // previous level.
-        int oldlevel = User.MissionLevel;
+        int newLevel = User.MissionLevel;
 
-        missionLevel = MissionSystem.GetLevel(oldlevel-1);
+        missionLevel = MissionSystem.GetLevel(newLevel-1);
 
-        BikeData bike = User.GetBikeUnlockedOnLevel(oldlevel);
+        BikeData bike = User.GetBikeUnlockedOnLevel(newLevel);
         Vector3 posTemp = rewardRefill.transform.localPosition;
         // Without a bike, the two rewards are centred at ±150 and the bike icon is pushed
         // off-screen. With a bike, the three sit at -300, 0 and 300.
@@ -48,7 +48,7 @@ public class MissionLevelUpGUI : GUI_Base
         posTemp.x = bike == null ? 100000 : 300;
         rewardBike.transform.localPosition = posTemp;
 
-        txt_level.text = "" + (oldlevel + 1);
+        txt_level.text = "" + (newLevel + 1);
         txt_cashReward.SetText( "$" + Util.FormatCash (missionLevel.cashReward));
         txt_cashRewardFB.SetText("+$" + Util.FormatCash(missionLevel.cashReward));
 
