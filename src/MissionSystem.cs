@@ -14,11 +14,11 @@ public class MissionSystem : MonoBehaviour
 	public static int levelBeforeMatch = 0;
 	public static bool needToHandleLevelUp = false;
 	public static IngameParams ingameParams = new IngameParams();
-	private static float par = 0f;
-	private static float parMax = 0f;
-	private static string p = string.Empty;
-	private static string pMax = string.Empty;
-	private static string t = string.Empty;
+	private static float progressParam = 0f;
+	private static float progressParamMax = 0f;
+	private static string progressText = string.Empty;
+	private static string progressMaxText = string.Empty;
+	private static string unitText = string.Empty;
 	private static float lastDistance = -1f;
 	private static float lastScore = -1f;
 	static MissionSystem()
@@ -257,10 +257,10 @@ public class MissionSystem : MonoBehaviour
 			nomission
 		}
 		
-		public Mission(eType type, float p, bool isOne, int minDist = 0, int maxDist = 0, bool isOnlyWh = false, bool isOnlyOpp = false, float timeLimit = -1f, bool isPoliceChase = false)
+		public Mission(eType type, float paramReach, bool isOne, int minDist = 0, int maxDist = 0, bool isOnlyWh = false, bool isOnlyOpp = false, float timeLimit = -1f, bool isPoliceChase = false)
 		{
 			this.type = type;
-			this.paramReach = p;
+			this.paramReach = paramReach;
 			this.isOneMatch = isOne;
 			this.minDistance = minDist;
 			this.maxDistance = maxDist;
@@ -688,50 +688,50 @@ public class MissionSystem : MonoBehaviour
 	
 	public static string ToStringParamProgress(int idx)
 	{
-		Mission m = GetActualLevel().missions[idx];
-		par = missionParams[idx];
-		parMax = m.paramReach;
-		switch (m.type)
+		Mission mission = GetActualLevel().missions[idx];
+		progressParam = missionParams[idx];
+		progressParamMax = mission.paramReach;
+		switch (mission.type)
 		{
 			case Mission.eType.driveDistance:
-				if(lastDistance != par/1000)
+				if(lastDistance != progressParam/1000)
 				{
-					lastDistance = par/1000;
+					lastDistance = progressParam/1000;
 				}
-				p = Util.FormatFloat(lastDistance);
-				pMax = Util.FormatFloat(parMax/1000);
-				t = "km";
+				progressText = Util.FormatFloat(lastDistance);
+				progressMaxText = Util.FormatFloat(progressParamMax/1000);
+				unitText = "km";
 				break;
 			case Mission.eType.wheelieTime:
 			case Mission.eType.highSpeedTime:
 			case Mission.eType.oppositeLaneTime:
-				p = Util.FormatFloat(par);
-				pMax = Util.FormatFloat(parMax);
-				t = "s";
+				progressText = Util.FormatFloat(progressParam);
+				progressMaxText = Util.FormatFloat(progressParamMax);
+				unitText = "s";
 				break;
 			case Mission.eType.score:
-				if(lastScore != (int)par)
+				if(lastScore != (int)progressParam)
 				{
-					if((int)par%3 == 0 || lastScore == -1f)
+					if((int)progressParam%3 == 0 || lastScore == -1f)
 					{
-						lastScore = (int)par;
+						lastScore = (int)progressParam;
 					}
 				}
-				p = Util.FormatCash((int)lastScore);
-				pMax = Util.FormatCash((int)parMax);
-				t = string.Empty;
+				progressText = Util.FormatCash((int)lastScore);
+				progressMaxText = Util.FormatCash((int)progressParamMax);
+				unitText = string.Empty;
 				break;
 			default:
-				p = Util.FormatFloat(par);
-				pMax = Util.FormatFloat(parMax);
-				t = string.Empty;
+				progressText = Util.FormatFloat(progressParam);
+				progressMaxText = Util.FormatFloat(progressParamMax);
+				unitText = string.Empty;
 				break;
 		}
 		
-		string rv = p+"/"+pMax;
-		if(t.Length > 0)
+		string rv = progressText+"/"+progressMaxText;
+		if(unitText.Length > 0)
 		{
-			rv += " "+t;
+			rv += " "+unitText;
 		}
 		return rv;
 	}
