@@ -101,13 +101,13 @@ public class PauseGUI : GUI_Base
 
 		if (initialControlType != User.ControlType)
 		{
-			var analPars = new Dictionary<string, string>() { {"Mode", User.ControlType.ToString()} };
-			PluginManager.analytics.TrackEvent(eEvent.ControlModeChanged, analPars, false);
+			var eventParams = new Dictionary<string, string>() { {"Mode", User.ControlType.ToString()} };
+			PluginManager.analytics.TrackEvent(eEvent.ControlModeChanged, eventParams, false);
 		}
 
 		// Cancel the match before loading scene index 1, which replaces this scene.
 		MissionSystem.OnMatchCanceled();
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)GUI2D.Scenes.LevelSelect);
 
 		yield break;
 	}
@@ -126,8 +126,8 @@ public class PauseGUI : GUI_Base
 
 		if (initialControlType != User.ControlType)
 		{
-			var analPars = new Dictionary<string, string>() { {"Mode", User.ControlType.ToString()} };
-			PluginManager.analytics.TrackEvent(eEvent.ControlModeChanged, analPars, false);
+			var eventParams = new Dictionary<string, string>() { {"Mode", User.ControlType.ToString()} };
+			PluginManager.analytics.TrackEvent(eEvent.ControlModeChanged, eventParams, false);
 		}
 		
 		GUI2D.Instance.HandleNavigationNext(this);
