@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 public class PrintHelper  {
     public static PrintHelper instance = new PrintHelper();
-    GameObject temp;
+    GameObject currentObject;
 
     /// <summary>
     /// 查询ui的父对象
@@ -27,9 +27,9 @@ public class PrintHelper  {
         Object[] objs = GameObject.FindObjectsOfType(typeof(GameObject));
         for(int  i=0;i<objs.Length;i++)
         {
-            temp = objs[i] as GameObject;
+            currentObject = objs[i] as GameObject;
             string name = "==/";
-            GetParentNames(temp.transform, ref name);
+            GetParentNames(currentObject.transform, ref name);
             Debug.Log(name);
         }
         
@@ -183,16 +183,16 @@ public class PrintHelper  {
         }
     }
 
-    public void ReplaceImage(GameObject obj, GameObject obj1)
+    public void ReplaceImage(GameObject obj, GameObject source)
     {
-        if (obj != null&&obj1!=null)
+        if (obj != null&&source!=null)
         {
             Image image = obj.GetComponent<Image>();
-            Image image1 = obj1.GetComponent<Image>();
-            if (image != null && image1!=null)
+            Image sourceImage = source.GetComponent<Image>();
+            if (image != null && sourceImage!=null)
             {
                 // Both images then share the same sprite asset.
-                image.sprite = image1.sprite;
+                image.sprite = sourceImage.sprite;
             }
         }
     }
@@ -289,8 +289,8 @@ public class PrintHelper  {
         if (obj != null)
         {
             // Same fixed-name check as the price label, so the cover is added only once.
-            Transform obj1 = obj.transform.Find("CoverImage");
-            if (obj1 == null)
+            Transform oldCoverImage = obj.transform.Find("CoverImage");
+            if (oldCoverImage == null)
             {
                 GameObject newOBJ = new GameObject("CoverImage");//创建遮罩
                 Image coverImage = newOBJ.AddComponent<Image>();//组件
@@ -307,7 +307,6 @@ public class PrintHelper  {
     public bool EqualStr(string str1,string str2)
     {
         // Plain value comparison. Two null strings count as equal.
-        bool flag = (str1 == str2);
-        return flag;
+        return str1 == str2;
     }
 }
