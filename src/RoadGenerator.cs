@@ -71,7 +71,7 @@ public class RoadGenerator : MonoBehaviour
 		float z = -roadPrefab.length;
 		for (int i = 0; i < roadCount; i++)
 		{
-			Road road = (Road)Instantiate(roadPrefab);
+			Road road = Instantiate(roadPrefab);
 			road.gameObject.SetActive(true);
 			road.transform.parent = transform;
 			road.transform.position = new Vector3(0.0f, 0.0f, z);
