@@ -15,15 +15,15 @@ public class TPSModel : MonoBehaviour
 	/// </summary>
 	public void SetTurning(float turning, float wheely)
 	{
-		Vector3 localEulerAngles = this.body.localEulerAngles;
-		localEulerAngles.y = this.maxBikeAngles.y * turning;
-		localEulerAngles.z = this.maxBikeAngles.z * -turning;
-		this.body.localEulerAngles = localEulerAngles;
-		Vector3 localEulerAngles2 = this.wheelyt.localEulerAngles;
-		localEulerAngles2.x = this.maxBikeAngles.x * wheely;
-		this.wheelyt.localEulerAngles = localEulerAngles2;
-		Vector3 localEulerAngles3 = this.wheel.localEulerAngles;
-		localEulerAngles3.y = this.maxWheelTurn * turning;
-		this.wheel.localEulerAngles = localEulerAngles3;
+		Vector3 bodyAngles = this.body.localEulerAngles;
+		bodyAngles.y = this.maxBikeAngles.y * turning;
+		bodyAngles.z = this.maxBikeAngles.z * -turning;
+		this.body.localEulerAngles = bodyAngles;
+		Vector3 wheelieAngles = this.wheelyt.localEulerAngles;
+		wheelieAngles.x = this.maxBikeAngles.x * wheely;
+		this.wheelyt.localEulerAngles = wheelieAngles;
+		Vector3 wheelAngles = this.wheel.localEulerAngles;
+		wheelAngles.y = this.maxWheelTurn * turning;
+		this.wheel.localEulerAngles = wheelAngles;
 	}
 }
