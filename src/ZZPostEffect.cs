@@ -515,12 +515,12 @@ public class ZZPostEffect : PostEffectsBase
             return;
         }
 
-        Vector3 vector = camera.WorldToViewportPoint(worldPos);
+        Vector3 viewportPos = camera.WorldToViewportPoint(worldPos);
 
         // Viewport coordinates are clamped to 0..1, so a point off screen pins the centre to the
         // screen edge.
-        RadialBlur_CenterX = Mathf.Clamp01(vector.x);
-        RadialBlur_CenterY = Mathf.Clamp01(vector.y);
+        RadialBlur_CenterX = Mathf.Clamp01(viewportPos.x);
+        RadialBlur_CenterY = Mathf.Clamp01(viewportPos.y);
     }
 
     #endregion
