@@ -59,7 +59,7 @@ public class Benchmark : MonoBehaviour
 		{
 			base.enabled = false;
 			User.Shadows = false;
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)GUI2D.Scenes.LevelSelect);
 		}
 	}
 
@@ -69,7 +69,7 @@ public class Benchmark : MonoBehaviour
 		{
 			base.enabled = false;
 			User.Shadows = false;
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)GUI2D.Scenes.LevelSelect);
 		}
 	}
 
@@ -114,7 +114,7 @@ public class Benchmark : MonoBehaviour
 			{
 				User.Shadows = false;
 			}
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)GUI2D.Scenes.LevelSelect);
 		}
 	}
 }

@@ -211,7 +211,7 @@ public class GameModeSelectorGUI : GUI_Base
 		}
 		else
 		{
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)GUI2D.Scenes.LevelSelect);
 		}
 		yield break;
 	}

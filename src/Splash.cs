@@ -87,9 +87,9 @@ public class Splash : MonoBehaviour
 			if(!benchmark.HasScore())
 				benchmark.gameObject.SetActive(true);
 			else
-				Application.LoadLevel(1);
+				Application.LoadLevel((int)GUI2D.Scenes.LevelSelect);
 		}
 		else
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)GUI2D.Scenes.LevelSelect);
 	}
 }
