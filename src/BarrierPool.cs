@@ -25,7 +25,7 @@ public class BarrierPool : MonoBehaviour
 
 		if (barrier == null)
 		{
-			barrier = (GameObject)Instantiate(prefab);
+			barrier = Instantiate(prefab);
 			barrier.transform.parent = transform;
 			instances.Add(barrier);
 		}

@@ -98,7 +98,7 @@ public class BikeController : MonoBehaviour
 		HUD.needCounter = true;
 
 		BikeData data = BikeDatas.GetBikeDataByID((eBike)User.SelectedBike);
-		GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(data.PrefabName));
+		GameObject go = Instantiate(Resources.Load<GameObject>(data.PrefabName));
 		go.transform.parent = transform;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;

@@ -74,7 +74,7 @@ public class Car : MonoBehaviour {
         if (Arrow != null)
             return;
 
-        Arrow = (Transform)Instantiate(Game.Instance.Arrow);
+        Arrow = Instantiate(Game.Instance.Arrow);
         Arrow.parent = transform;
         Arrow.localPosition = Vector3.zero;
     }

@@ -24,7 +24,7 @@ public class TextShadow : MonoBehaviour
         {
             // Cloning copies this component too. It is destroyed on the clone so the clone doesn't
             // spawn shadows of its own.
-            trShadow = (Transform)UnityEngine.Object.Instantiate(transform);
+            trShadow = UnityEngine.Object.Instantiate(transform);
             UnityEngine.Object.Destroy(trShadow.GetComponent<TextShadow>());
             trShadow.name = "TextShadow";
 
