@@ -83,7 +83,7 @@ public class GUI2D : MonoBehaviour
 				if (Input.GetMouseButtonDown(0) && cam != null)
 				{
 					Collider2D c = Physics2D.OverlapPoint(cam.ScreenToWorldPoint(Input.mousePosition));
-					if (c != null)
+					if (c != null && !IsSlidingOut(c.GetComponentInParent<GUI_Base>()))
 						tapped = c.transform;
 				}
 			}
@@ -258,11 +258,22 @@ public class GUI2D : MonoBehaviour
 	}
 
 	/// <summary>
+	/// A screen still shown but no longer in guis is sliding out: CloseGUI takes it out first.
+	/// </summary>
+	bool IsSlidingOut(GUI_Base gui)
+	{
+		return gui != null && gui != topBarGUI && gui.isShown && !guis.Contains(gui);
+	}
+
+	/// <summary>
 	/// Puts the screen on top of the stack and shows it, unless it is already shown: a screen's Show
-	/// hides it first, and the base Show then leaves a shown screen as it is.
+	/// hides it first, and the base Show then leaves a shown screen as it is. A screen opened again
+	/// while it slides out waits for the end of its slide-out.
 	/// </summary>
 	IEnumerator ShowGUI(GUI_Base gui, IEnumerator show)
 	{
+		while (IsSlidingOut(gui))
+			yield return 0;
 		guis.Remove(gui);
 		guis.Add(gui);
 		if (!gui.isShown)

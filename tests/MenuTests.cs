@@ -239,6 +239,12 @@ public class MenuTests : GameTest
 		Run("wait 1");
 		Assert.Contains("[MissionGUI]", Screen());
 		Assert.Equal(0f, MissionSystem.missionParams[0]);
+
+		// A skip tapped while the screen slides out does nothing.
+		Run("hold Escape 0.1");
+		Run("tap mission0/btn_skip");
+		Run("wait 1");
+		Assert.DoesNotContain("[YesNoGUI]", Screen());
 	}
 
 	[Fact]

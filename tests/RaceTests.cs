@@ -249,6 +249,11 @@ public class RaceTests : GameTest
 		Run("wait 1");
 		Assert.Contains("[HUD]", Screen());
 
+		// Paused and resumed while the HUD still slides out: the HUD comes back and pauses again.
+		Run("hold Escape 0.1");
+		Run("key Escape");
+		Run("wait 1");
+		Assert.Contains("[HUD]", Screen());
 		Run("key Escape");
 		Run("wait 1");
 		Run("tap btn_exit");
